@@ -1,0 +1,9 @@
+/// <summary>
+/// Horizontal text alignment choices.
+/// </summary>
+public enum ALIGN_TEXT
+{
+    Center,
+    Left,
+    Right
+}
