@@ -11,13 +11,3 @@ public enum eAnimationState
 
 	End,
 }
-
-/// <summary>
-/// How playback continues after reaching the end.
-/// </summary>
-public enum eAnimationMethod
-{
-	None,
-	PingPong,
-	Loop,
-}

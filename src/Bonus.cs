@@ -53,14 +53,14 @@ public class Bonus : MonoBehaviour
     }
     
     /// <summary>
-    /// The item is counted even outside ONE..NINE; only those ids light a letter and play its pop
+    /// The item is counted even outside B..E; only those ids light a letter and play its pop
     /// animation.
     /// </summary>
     public void SetItem(eItemBlock item)
     {
         PlayerInfo.AddItem((int)item, 1);
             
-        if( eItemBlock.ONE<=item && item<=eItemBlock.NINE && m_ImgObj[(int)item-1].show==false )
+        if( eItemBlock.B<=item && item<=eItemBlock.E && m_ImgObj[(int)item-1].show==false )
         {
             m_ImgObj[(int)item-1].show = true;
             m_Anim[(int)item-1].Play();

@@ -53,11 +53,11 @@ public class BossCharAni : MonoBehaviour
 
         switch(m_CharacterType)
         {
-            case eCharType.Boss:    m_BossCharObj.animIndex = (int)BossAni.MOVE;
-									m_Tick                  = m_BossAniTime[(int)BossAni.MOVE];
+            case eCharType.Boss:    m_BossCharObj.animIndex = (int)eBossCharAniSeq.Laugh;
+									m_Tick                  = m_BossAniTime[(int)eBossCharAniSeq.Laugh];
                                     break;
-            case eCharType.Slime:   m_BossCharObj.animIndex = (int)SlimAni.MOVE;
-                                    m_Tick                  = m_BossAniTime[(int)SlimAni.MOVE];
+            case eCharType.Slime:   m_BossCharObj.animIndex = (int)eSlimeCharAniSeq.Walk;
+                                    m_Tick                  = m_BossAniTime[(int)eSlimeCharAniSeq.Walk];
                                     break;
         }
 
@@ -80,10 +80,10 @@ public class BossCharAni : MonoBehaviour
             {
                 // Random.Range with ints excludes the upper bound, so the boss picks only MOVE or
                 // MOVE+1.
-                case eCharType.Boss :   ani = Random.Range((int)BossAni.MOVE, (int)BossAni.MOVE+2);
+                case eCharType.Boss :   ani = Random.Range((int)eBossCharAniSeq.Laugh, (int)eBossCharAniSeq.Laugh+2);
                                         m_Tick                  = m_BossAniTime[ani];
                                         break;
-                case eCharType.Slime :  ani = (int)SlimAni.MOVE;
+                case eCharType.Slime :  ani = (int)eSlimeCharAniSeq.Walk;
                                         m_Tick                  = m_SlimAniTime[ani];
                                         break;
             }
@@ -101,8 +101,8 @@ public class BossCharAni : MonoBehaviour
 		// Only MOVE+1 for the boss, or MOVE for the slime, actually walks; the other state stands
 		// still.
 		if	(
-                (m_CharacterType == eCharType.Boss && m_BossCharObj.animIndex == (int)BossAni.MOVE+1) ||
-                (m_CharacterType == eCharType.Slime && m_BossCharObj.animIndex == (int)SlimAni.MOVE)
+                (m_CharacterType == eCharType.Boss && m_BossCharObj.animIndex == (int)eBossCharAniSeq.Laugh+1) ||
+                (m_CharacterType == eCharType.Slime && m_BossCharObj.animIndex == (int)eSlimeCharAniSeq.Walk)
             )
 		{
 			Rect position			= m_BossCharObj.position;
@@ -148,10 +148,10 @@ public class BossCharAni : MonoBehaviour
         {
             // Picks ATTACK1 through ATTACK2 inclusive, because of the +1 on the exclusive upper
             // bound.
-            case eCharType.Boss :   ani = Random.Range((int)BossAni.ATTACK1, (int)BossAni.ATTACK2+1);
+            case eCharType.Boss :   ani = Random.Range((int)eBossCharAniSeq.Hit_Leg, (int)eBossCharAniSeq.Hit_Eye+1);
                                     m_Tick                  = m_BossAniTime[ani];
                                     break;
-            case eCharType.Slime :  ani = (int)SlimAni.DAMEGE;
+            case eCharType.Slime :  ani = (int)eSlimeCharAniSeq.Hit;
                                     m_Tick                  = m_BossAniTime[ani];
                                     break;
         }
@@ -227,10 +227,10 @@ public class BossCharAni : MonoBehaviour
         int ani                         = 0;
         switch(m_CharacterType)
         {
-            case eCharType.Boss :   ani                     = (int)BossAni.DIE;
+            case eCharType.Boss :   ani                     = (int)eBossCharAniSeq.Faint;
                                     m_Tick                  = m_BossAniTime[ani];
                                     break;
-            case eCharType.Slime :  ani                     = (int)SlimAni.DIE;
+            case eCharType.Slime :  ani                     = (int)eSlimeCharAniSeq.Faint;
                                     m_Tick                  = m_BossAniTime[ani];
                                     break;
         }

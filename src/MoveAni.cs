@@ -1,20 +1,5 @@
 using UnityEngine;
 
-public enum eMoveDirection
-{
-    Up,
-    Right,
-    Down,
-    Left,
-}
-
-public enum eMoveObjectType
-{
-    EffectCombo,
-    EffectDamage,
-    EffectText,
-}
-
 /// <summary>
 /// Pooled floating text or number that drifts m_Distance units in one direction, fades over its
 /// second half and then returns to the pool for its type.

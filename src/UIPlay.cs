@@ -10,9 +10,9 @@ public class UIPlay : UIPlayBase {
     private Bonus m_BonusObj;
     private NProgressBar m_HpBarObj;
     private NLabel m_AutoRefreshObj;
-    private GameObject m_CharObj;
+    protected GameObject m_CharObj;
     private bool m_isPause = false;
-    private MapData m_MapDataObj;
+    protected MapData m_MapDataObj;
 
     public override void InitData() {
         GameObject charArea = NTool.GetChildGameObject(gameObject, "CharArea");

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// Play screen for boss stages: a normal stage's play against the theme's boss. Its death leads to
+/// the boss clear; what follows on the story map is told through Scene.m_Flow.
+/// </summary>
+public class UIPlayBoss : UIPlay {
+
+    private bool m_isClear = false;
+
+    public override void InitData() {
+        if (m_CharObj == null) {
+            m_MapDataObj = MapInfo.GetMap();
+            string resName = string.Format("Prefab/Char/Boss{0:D2}", Util.ComputeThemeNo(PlayerInfo.m_StageNo));
+            m_CharObj = (GameObject)Instantiate(Resources.Load(resName));
+            m_CharObj.name = "Char";
+            m_CharObj.transform.parent = NTool.GetChildGameObject(gameObject, "CharArea").transform;
+            m_CharObj.transform.localPosition = Vector3.zero;
+            m_CharObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            m_CharObj.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
+        }
+        base.InitData();
+    }
+
+    public override void OnDead() {
+        if (m_Game.m_Stage.Count() > 0) {
+            // the blocks left are cleared first; OnClearAllBlocksOfStage follows
+            base.OnDead();
+        } else {
+            m_CharObj.GetComponent<BossCharAni>().Dead();
+            ResetCombo();
+            Scene.OnCreate_UIBossClear();
+        }
+    }
+
+    public new void OnClearAllBlocksOfStage() {
+        ResetCombo();
+        Scene.OnCreate_UIBossClear();
+    }
+
+    public override void OnSavePlayingData(bool bClearStage) {
+        m_isClear = bClearStage;
+        base.OnSavePlayingData(bClearStage);
+    }
+
+    public override void OnChangeScene() {
+        // the key shop asked for by the game over keeps its flow
+        if (m_isClear) {
+            Scene.m_Flow = eFlowState.BossClearMent;
+        } else if (Scene.m_Flow != eFlowState.ShopGold) {
+            Scene.m_Flow = eFlowState.BossFailMent;
+        }
+        base.OnChangeScene();
+    }
+};
