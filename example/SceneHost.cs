@@ -70,6 +70,22 @@ public static class SceneHost
         return true;
     }
 
+    // The tiles on the board: node name -> "type free" or "type covered".
+    public static SortedDictionary<string, string> Board()
+    {
+        SortedDictionary<string, string> tiles = new SortedDictionary<string, string>();
+        GameObject map = GameObject.Find("Map");
+        if (map == null) return tiles;
+        foreach (Transform node in map.transform)
+        {
+            int type;
+            if (node.childCount == 0 || !int.TryParse(node.GetChild(0).gameObject.name, out type)) continue;
+            Transform block = node.GetChild(0), covered = block.Find("Group01/H3");
+            tiles[node.gameObject.name] = block.gameObject.name + (covered != null && covered.gameObject.activeSelf ? " covered" : " free");
+        }
+        return tiles;
+    }
+
     // What is on screen: each window, and each visible label and button with its object path and text.
     public static List<string> Show()
     {
@@ -80,6 +96,8 @@ public static class SceneHost
             if (d.Kind == "window") lines.Add(string.Format("[{0}] {1}", d.Path, text));
             else if (text.Length > 0 || d.Kind == "button") lines.Add(string.Format("  {0,-6} {1} \"{2}\" @{3}", d.Kind, d.Path, text, d.Rect));
         }
+        List<string> board = Board().Select(b => string.Format("{0}:{1}{2}", b.Key, b.Value.Substring(0, 3), b.Value.EndsWith("free") ? "" : "*")).ToList();
+        if (board.Count > 0) lines.Add("[Map] tiles node:type, * covered or shut in: " + string.Join(" ", board));
         return lines;
     }
 }

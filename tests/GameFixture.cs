@@ -50,3 +50,28 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(m_Saves, true); } catch (IOException) { }
     }
 }
+
+public static class Play
+{
+    // Taps one free pair of the same type; false when none is left.
+    public static bool Pair()
+    {
+        var free = SceneHost.Board().Where(t => t.Value.EndsWith("free")).ToList();
+        foreach (var a in free)
+            foreach (var b in free)
+                if (string.CompareOrdinal(a.Key, b.Key) < 0 && a.Value == b.Value)
+                {
+                    SceneHost.Tap(a.Key);
+                    SceneHost.Tap(b.Key);
+                    SceneHost.Run(0.8f);
+                    return true;
+                }
+        return false;
+    }
+
+    // Plays pairs until none is free or the board is gone.
+    public static void Pairs(int most = 100)
+    {
+        for (int i = 0; i < most && Pair(); i++) { }
+    }
+}
