@@ -56,6 +56,8 @@ public static class SceneHost
         Transform t = map != null ? map.transform.Find(name) : null;
         GameObject go = t != null ? t.gameObject : GameObject.Find(name);
         if (go == null || Camera.main == null) return null;
+        NComponent gui = go.GetComponent<NComponent>();
+        if (gui != null) return new Vector2(gui.m_GUIRect.x + gui.m_GUIRect.width / 2, gui.m_GUIRect.y + gui.m_GUIRect.height / 2);
         Vector3 p = go.transform.childCount > 0 ? go.transform.GetChild(0).position : go.transform.position;
         Vector3 s = Camera.main.WorldToScreenPoint(p);
         return new Vector2(s.x, Screen.height - s.y);
@@ -95,6 +97,11 @@ public static class SceneHost
             string text = (d.Text ?? "").Replace("\n", " / ");
             if (d.Kind == "window") lines.Add(string.Format("[{0}] {1}", d.Path, text));
             else if (text.Length > 0 || d.Kind == "button") lines.Add(string.Format("  {0,-6} {1} \"{2}\" @{3}", d.Kind, d.Path, text, d.Rect));
+        }
+        foreach (GameObject go in Host.Objects)
+        {
+            NPanel item = go.GetComponent<ItemEffectAni>() != null ? go.GetComponent<NPanel>() : null;
+            if (item != null && item.show) lines.Add(string.Format("  item   {0} @{1}", go.name, item.m_GUIRect));
         }
         List<string> board = Board().Select(b => string.Format("{0}:{1}{2}", b.Key, b.Value.Substring(0, 3), b.Value.EndsWith("free") ? "" : "*")).ToList();
         if (board.Count > 0) lines.Add("[Map] tiles node:type, * covered or shut in: " + string.Join(" ", board));

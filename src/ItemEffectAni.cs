@@ -197,9 +197,9 @@ public class ItemEffectAni : MonoBehaviour
 
         obj.GetComponent<ParticleSystem>().Play();
         
-        // IDs from 1 up to but not including ItemMax are ordinary block items; ItemMax itself and
-        // later values are the reward kinds below.
-        if(1 <= m_ItemID && m_ItemID < (int)eItemBlock.ItemMax)
+        // IDs from 1 up to but not including BonusMax are the letters; BonusMax itself and later
+        // values are the items and reward kinds below.
+        if(1 <= m_ItemID && m_ItemID < (int)eItemBlock.BonusMax)
         {
             m_PlayWnd.OnAddBonusItem( (eItemBlock)m_ItemID );
         }

@@ -1,0 +1,49 @@
+using UnityEngine;
+using Xunit;
+
+public class ItemTests : GameTest
+{
+    void StartStage1()
+    {
+        Start();
+        PlayerInfo.m_isTutorial = 1;
+        PlayerInfo.m_StageNo = 1;
+        Scene.OnStartGame();
+        Wait(3);
+    }
+
+    void PickUp(int item)
+    {
+        Scene.m_PlayWnd.m_Game.InstantiateItem(item);
+        Wait(0.3f);
+        Tap(PlayGame.m_ItemName[item - 1]);
+    }
+
+    [Fact]
+    public void ATimeItemAddsFifteenSecondsAndALetterLightsItsLetter()
+    {
+        StartStage1();
+        int before = Scene.m_PlayWnd.GetRemainTime();
+        PickUp((int)eItemBlock.Time);
+        Assert.InRange(Scene.m_PlayWnd.GetRemainTime(), before + 14, before + 15);
+        Assert.Equal(0, PlayerInfo.GetItemCount((int)eItemBlock.Time));
+
+        PickUp((int)eItemBlock.B);
+        Assert.Equal(1, PlayerInfo.GetItemCount((int)eItemBlock.B));
+        Assert.True(((NPanel)NTool.GetChildComponent(GameObject.Find("UIPlay"), "Bonus/B")).show);
+    }
+
+    [Fact]
+    public void ABigBombClearsPairsAndARefreshItemIsCounted()
+    {
+        StartStage1();
+        PickUp((int)eItemBlock.Refresh);
+        Assert.Equal(1, PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
+        Assert.Contains("UIPlay/AutoRefresh/Val \"1\"", Screen());
+
+        int tiles = SceneHost.Board().Count;
+        PickUp((int)eItemBlock.BigBomb);
+        Wait(3);
+        Assert.True(SceneHost.Board().Count < tiles, Screen());
+    }
+}
