@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(m_Saves);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", m_Saves);
         OnePF.OpenIAB.PaysForTest(false);
+        FB.Logout();
     }
 
     protected void Start(int seed = 1)

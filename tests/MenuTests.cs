@@ -1,0 +1,104 @@
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : GameTest
+{
+    void PlayStage1()
+    {
+        Start();
+        PlayerInfo.m_StageNo = 1;
+        Scene.OnStartGame();
+        Wait(3);
+    }
+
+    [Fact]
+    public void TheFirstStageShowsTheTutorialOnceAndPauseFreezesTheTimer()
+    {
+        PlayStage1();
+        Assert.Contains("UITutorial/Grp1/Rule1", Screen());
+        Tap("UITutorial/ThreeBtn");
+        Assert.Contains("Combos strike the monster again", Screen());
+        Tap("UITutorial/CloseBtn");
+        Wait(1);
+        Assert.Equal(1, PlayerInfo.m_isTutorial);
+
+        Tap("UIPlay/PauseBtn");
+        Wait(1);
+        int time = Scene.m_PlayWnd.GetRemainTime();
+        Tap("UIPause/Bg/MusicBtn");
+        Assert.False(SettingInfo.isMusicOn());
+        Wait(3);
+        Assert.Equal(time, Scene.m_PlayWnd.GetRemainTime());
+        Tap("UIPause/Bg/ContinueBtn");
+        Wait(3);
+        Assert.True(Scene.m_PlayWnd.GetRemainTime() < time);
+
+        Restart();
+        Assert.False(SettingInfo.isMusicOn());
+    }
+
+    [Fact]
+    public void OptionsSaveTheSoundAndTheBackKeyClosesThemThenAsksToQuit()
+    {
+        Start();
+        Tap("UIMain/SettingBtn");
+        Wait(1);
+        Tap("UIOption/Bg/SoundBtn");
+        Assert.False(SettingInfo.isSoundOn());
+        Host.Key(KeyCode.Escape);
+        SceneHost.Settle();
+        Wait(1);
+        Assert.Null(GameObject.Find("UIOption"));
+
+        Host.Key(KeyCode.Escape);
+        SceneHost.Settle();
+        Assert.NotNull(GameObject.Find("UIExit"));
+        Tap("UIExit/CancelBtn");
+        Wait(1);
+        Assert.Null(GameObject.Find("UIExit"));
+
+        PlayerInfo.m_Golds = 777;
+        Host.Key(KeyCode.Escape);
+        SceneHost.Settle();
+        Tap("UIExit/ExitBtn");
+        Assert.True(Host.QuitRequested);
+        Restart();
+        Assert.Equal(777, PlayerInfo.m_Golds);
+        Assert.False(SettingInfo.isSoundOn());
+    }
+
+    [Fact]
+    public void ZoomAndTurnMoveTheCameraAndTheBoard()
+    {
+        PlayStage1();
+        Tap("UITutorial/CloseBtn");
+        Wait(1);
+        Vector3 camera = Camera.main.transform.position;
+        Vector2 p = SceneHost.Locate("UIZoom/ZoomInBtn").Value;
+        Host.Hold(p.x, p.y, 20);
+        SceneHost.Settle();
+        Assert.True(Vector3.Distance(camera, Camera.main.transform.position) > 1f);
+
+        Host.Turn(80f, 15);
+        SceneHost.Settle();
+        Assert.NotEqual(0f, GameObject.Find("Map").transform.rotation.eulerAngles.z);
+    }
+
+    [Fact]
+    public void AShareFromTheStageClearIsPosted()
+    {
+        Start();
+        PlayerInfo.m_isTutorial = 1;
+        PlayerInfo.m_StageNo = 1;
+        Scene.OnStartGame();
+        Wait(3);
+        Play.Pairs();
+        Wait(8);
+        int posts = FB.Posts.Count;
+        Tap("UIStageClear/ShareBtn");
+        Tap("UIStageClear/ShareBtn");
+        Assert.Equal(posts + 1, FB.Posts.Count);
+        Assert.Contains("me/photos", FB.Posts[posts]);
+        Assert.Contains("image:hellopuppy.png", FB.Posts[posts]);
+    }
+}
