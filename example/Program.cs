@@ -8,6 +8,30 @@ public static class Program
 {
     static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+    // The level editor's part: its inspector calls MapTool's methods, and the generated stage is saved as a view.
+    public static void MapToolCommand(string[] a)
+    {
+        GameObject go = GameObject.Find("MapTool");
+        if (go == null) { go = new GameObject("MapTool"); go.AddComponent<MapTool>(); SceneHost.Run(0.1f); }
+        MapTool tool = go.GetComponent<MapTool>();
+        switch (a[1])
+        {
+            case "load": tool.m_StageIndex = int.Parse(a[2]); tool.LoadStage(tool.m_StageIndex); break;
+            case "move":
+                if (a.Length > 4) tool.m_MoveFloorIndex = int.Parse(a[4]);
+                tool.MoveFloor(int.Parse(a[2]), (eDirection)Enum.Parse(typeof(eDirection), a[3], true));
+                break;
+            case "generate": tool.GenerateStage(); break;
+            case "clear": tool.ClearStage(int.Parse(a[2])); break;
+            case "save":
+                string name = string.Format("stage_{0:D3}", tool.m_StageIndex);
+                Console.WriteLine("saved " + Host.SavePrefab(GameObject.Find(name), "Prefab/Map/" + name));
+                break;
+        }
+        SceneHost.Run(0.1f);
+        foreach (Transform t in go.transform) if (t.gameObject.name != "Center") Console.WriteLine("  " + t.gameObject.name + " " + t.position);
+    }
+
     public static int Main(string[] args)
     {
         SceneHost.Build(Environment.TickCount);
@@ -40,6 +64,7 @@ public static class Program
                     case "pause": Host.Pause(true); break;
                     case "resume": Host.Pause(false); SceneHost.Run(0.1f); break;
                     case "wait": SceneHost.Run(Num(a[1])); break;
+                    case "maptool": MapToolCommand(a); break;
                     case "quit": return 0;
                     default: Console.WriteLine("unknown command: " + a[0]); break;
                 }
