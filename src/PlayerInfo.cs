@@ -8,6 +8,7 @@ public static class PlayerInfo
 {
 	public const int ItemCount = 21;
 	
+	// No product removes the ads; nothing sets this.
 	public static bool m_isRemoveAd = false;
 	
 	// Stamina
@@ -59,7 +60,6 @@ public static class PlayerInfo
 		m_MaxLevel				= DataFile.GetInt(save, "MaxLevel", 0);
 		m_TipBgIndex			= DataFile.GetInt(save, "TipBgIndex", 1);
 		m_isTutorial			= DataFile.GetInt(save, "Tutorial", 0);
-		m_isRemoveAd			= DataFile.GetInt(save, "RemoveAd", 0) == 1;
 		for(int i = 1; i <= ItemCount; i++)
 			m_Items[i] = DataFile.GetInt(save, "Item" + i, 0);
 		
@@ -80,7 +80,6 @@ public static class PlayerInfo
 		save["MaxLevel"]			= m_MaxLevel.ToString();
 		save["TipBgIndex"]			= m_TipBgIndex.ToString();
 		save["Tutorial"]			= m_isTutorial.ToString();
-		save["RemoveAd"]			= m_isRemoveAd ? "1" : "0";
 		for(int i = 1; i <= ItemCount; i++)
 			save["Item" + i] = m_Items[i].ToString();
 		DataFile.WriteSave("Player", save);
