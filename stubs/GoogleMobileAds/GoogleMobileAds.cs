@@ -99,6 +99,5 @@ namespace GoogleMobileAds.Common
             m_Listener.FireAdClosed();
         }
         public void DestroyInterstitial() { m_Loaded = false; }
-        public bool IsShown { get { return m_Shown; } }
     }
 }

@@ -206,7 +206,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { m_Width = width; m_Height = height; m_Pixels = new Color[width * height]; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color; }
-        public Color GetPixel(int x, int y) { return m_Pixels[y * m_Width + x]; }
         public void Apply() { }
         // Nothing is rendered here: the screen read is blank (black).
         public void ReadPixels(Rect source, int destX, int destY)
@@ -307,7 +306,6 @@ namespace UnityEngine
         internal bool m_Playing;
         public AnimationClip clip { get { return m_Clip; } }
         public float length { get { return m_Clip.length; } }
-        public float time { get { return m_Time; } }
     }
 
     // Keeps clips and the time of the one playing; fires the clip's events at their times.
@@ -333,7 +331,6 @@ namespace UnityEngine
         public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public AnimationState this[string name] { get { AnimationState s; return States.TryGetValue(name, out s) ? s : null; } }
         public int GetClipCount() { return States.Count; }
-        public bool isPlaying { get { foreach (AnimationState s in States.Values) if (s.m_Playing) return true; return false; } }
 
         public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
         {
