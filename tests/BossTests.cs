@@ -10,9 +10,7 @@ public class BossTests : GameTest
         PlayerInfo.m_isTutorial = 1;
         PlayerInfo.m_MaxStageNo = 9;
         for (int i = 1; i <= 9; i++) { ScoreData d = ScoreInfo.GetData(i); d.m_isClear = 1; d.m_Stars = 3; }
-        Tap("StoryBtn");
-        Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        OpenStory();
         Tap("Stage/Mission/ChallengeBtn");
         Tap("StartBoss/Bg/StartBtn");
         Wait(4);

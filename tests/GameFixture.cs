@@ -30,6 +30,23 @@ public abstract class GameTest : IDisposable
     // A new start of the game on the same saves, as after quit.
     protected void Restart() { Start(2); }
 
+    // The story map, past the story dialogs.
+    protected void OpenStory()
+    {
+        Tap("StoryBtn");
+        Wait(1);
+        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+    }
+
+    // A stage started as the stage map starts it; the tutorial is taken as seen unless asked for.
+    protected void PlayStage(int stage, bool tutorial = false)
+    {
+        PlayerInfo.m_isTutorial = tutorial ? 0 : 1;
+        PlayerInfo.m_StageNo = stage;
+        Scene.OnStartGame();
+        Wait(3);
+    }
+
     protected string Screen() { return string.Join("\n", SceneHost.Show()); }
 
     protected void Tap(string name)

@@ -3,15 +3,6 @@ using Xunit;
 
 public class ItemTests : GameTest
 {
-    void StartStage1()
-    {
-        Start();
-        PlayerInfo.m_isTutorial = 1;
-        PlayerInfo.m_StageNo = 1;
-        Scene.OnStartGame();
-        Wait(3);
-    }
-
     void PickUp(int item)
     {
         Scene.m_PlayWnd.m_Game.InstantiateItem(item);
@@ -22,7 +13,8 @@ public class ItemTests : GameTest
     [Fact]
     public void ATimeItemAddsFifteenSecondsAndALetterLightsItsLetter()
     {
-        StartStage1();
+        Start();
+        PlayStage(1);
         int before = Scene.m_PlayWnd.GetRemainTime();
         PickUp((int)eItemBlock.Time);
         Assert.InRange(Scene.m_PlayWnd.GetRemainTime(), before + 14, before + 15);
@@ -36,7 +28,8 @@ public class ItemTests : GameTest
     [Fact]
     public void ABigBombClearsPairsAndARefreshItemIsCounted()
     {
-        StartStage1();
+        Start();
+        PlayStage(1);
         PickUp((int)eItemBlock.Refresh);
         Assert.Equal(1, PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
         Assert.Contains("UIPlay/AutoRefresh/Val \"1\"", Screen());

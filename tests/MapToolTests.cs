@@ -31,10 +31,7 @@ public class MapToolTests : GameTest
             Assert.Equal(-0.515f, moved.localPosition.x - under.localPosition.x, 3);
 
             Object.Destroy(GameObject.Find("MapTool"));
-            PlayerInfo.m_isTutorial = 1;
-            PlayerInfo.m_StageNo = 1;
-            Scene.OnStartGame();
-            Wait(3);
+            PlayStage(1);
             Assert.Contains("1-2-1", SceneHost.Board().Keys);
             Assert.True(Play.Pair());
         }

@@ -3,18 +3,11 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    void PlayStage1()
-    {
-        Start();
-        PlayerInfo.m_StageNo = 1;
-        Scene.OnStartGame();
-        Wait(3);
-    }
-
     [Fact]
     public void TheFirstStageShowsTheTutorialOnceAndPauseFreezesTheTimer()
     {
-        PlayStage1();
+        Start();
+        PlayStage(1, true);
         Assert.Contains("UITutorial/Grp1/Rule1", Screen());
         Tap("UITutorial/ThreeBtn");
         Assert.Contains("Combos strike the monster again", Screen());
@@ -70,7 +63,8 @@ public class MenuTests : GameTest
     [Fact]
     public void ZoomAndTurnMoveTheCameraAndTheBoard()
     {
-        PlayStage1();
+        Start();
+        PlayStage(1, true);
         Tap("UITutorial/CloseBtn");
         Wait(1);
         Vector3 camera = Camera.main.transform.position;
@@ -88,10 +82,7 @@ public class MenuTests : GameTest
     public void AShareFromTheStageClearIsPosted()
     {
         Start();
-        PlayerInfo.m_isTutorial = 1;
-        PlayerInfo.m_StageNo = 1;
-        Scene.OnStartGame();
-        Wait(3);
+        PlayStage(1);
         Play.Pairs();
         Wait(8);
         int posts = FB.Posts.Count;

@@ -4,13 +4,6 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-    void OpenStory()
-    {
-        Tap("StoryBtn");
-        Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
-    }
-
     void StartStage(int slot)
     {
         Tap("Stage/" + slot);

@@ -3,13 +3,6 @@ using Xunit;
 
 public class ProgressTests : GameTest
 {
-    void OpenStory()
-    {
-        Tap("StoryBtn");
-        Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
-    }
-
     [Fact]
     public void TheWeaponIsUpgradedWithGoldAndRefusedWhenShort()
     {
@@ -50,11 +43,8 @@ public class ProgressTests : GameTest
     public void TheLettersOpenTheBonusStageWhoseGoldIsKept()
     {
         Start();
-        PlayerInfo.m_isTutorial = 1;
-        PlayerInfo.m_StageNo = 1;
         for (int i = 1; i <= 8; i++) PlayerInfo.AddItem(i, 1);
-        Scene.OnStartGame();
-        Wait(3);
+        PlayStage(1);
         Scene.m_PlayWnd.m_Game.InstantiateItem((int)eItemBlock.E);
         Wait(0.3f);
         Tap("Item_E");

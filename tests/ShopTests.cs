@@ -7,11 +7,8 @@ public class ShopTests : GameTest
     void StageWithoutPairs()
     {
         Start(4);
-        PlayerInfo.m_isTutorial = 1;
-        PlayerInfo.m_StageNo = 7;
         MapInfo.GetMap(7).m_MonsterHp = 100;
-        Scene.OnStartGame();
-        Wait(3);
+        PlayStage(7);
         Play.Pairs();
         Wait(2);
     }
@@ -48,17 +45,10 @@ public class ShopTests : GameTest
         Assert.True(Scene.m_PlayWnd.GetRemainTime() < time);
     }
 
-    void OpenStory()
-    {
-        Start();
-        Tap("StoryBtn");
-        Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
-    }
-
     [Fact]
     public void TheKeyShopRefusesUnpaidAndCreditsWhatWasBought()
     {
+        Start();
         OpenStory();
         Tap("AddKeyBtn");
         Tap("UIShopKey/Keys450Btn");
@@ -80,6 +70,7 @@ public class ShopTests : GameTest
     [Fact]
     public void ShortOfStaminaAStageIsRefusedAndTheStaminaShopRefills()
     {
+        Start();
         OpenStory();
         PlayerInfo.m_Stamina = 0;
         Tap("Stage/1");
@@ -99,10 +90,8 @@ public class ShopTests : GameTest
     public void TimeOutOffersATimeChargeThatRefusesUnpaidAndRefillsWhenPaid()
     {
         Start();
-        PlayerInfo.m_isTutorial = 1;
-        PlayerInfo.m_StageNo = 1;
-        Scene.OnStartGame();
-        Wait(65);
+        PlayStage(1);
+        Wait(62);
         Assert.NotNull(GameObject.Find("UITimeCharge"));
         Tap("UITimeCharge/BuyBtn");
         Assert.NotNull(GameObject.Find("UITimeCharge"));
