@@ -27,6 +27,12 @@ public static class DataFile
 		return rows;
 	}
 	
+	// A number of a table, written with a '.' whatever the machine's culture.
+	public static float Float(string s)
+	{
+		return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+	}
+	
 	public static Dictionary<string, string> ReadSave(string sName)
 	{
 		Dictionary<string, string> values = new Dictionary<string, string>();

@@ -25,8 +25,8 @@ public static class Env
 		{
 			switch(row[0])
 			{
-				case "BGMVolume":		m_BGMVolume = float.Parse(row[1], System.Globalization.CultureInfo.InvariantCulture); break;
-				case "EffVolume":		m_EffVolume = float.Parse(row[1], System.Globalization.CultureInfo.InvariantCulture); break;
+				case "BGMVolume":		m_BGMVolume = DataFile.Float(row[1]); break;
+				case "EffVolume":		m_EffVolume = DataFile.Float(row[1]); break;
 				case "UnitStaminaTime":	UnitStaminaTime = int.Parse(row[1]); break;
 			}
 		}

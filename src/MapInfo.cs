@@ -33,7 +33,7 @@ public static class MapInfo
 		{
 			MapData data = new MapData();
 			string[] pos = row[1].Split(',');
-			data.m_Position = new Vector3(float.Parse(pos[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pos[2], System.Globalization.CultureInfo.InvariantCulture));
+			data.m_Position = new Vector3(DataFile.Float(pos[0]), DataFile.Float(pos[1]), DataFile.Float(pos[2]));
 			data.m_BlockCount	= int.Parse(row[2]);
 			data.m_PlayTime		= int.Parse(row[3]);
 			data.m_PlayStamina	= int.Parse(row[4]);
