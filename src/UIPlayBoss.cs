@@ -38,6 +38,11 @@ public class UIPlayBoss : UIPlay {
         Scene.OnCreate_UIBossClear();
     }
 
+    // a letter is only counted here: the word completes in a later story stage
+    public override void OnAddBonusItem(eItemBlock e) {
+        PlayerInfo.AddItem((int)e, 1);
+    }
+
     public override void OnSavePlayingData(bool bClearStage) {
         m_isClear = bClearStage;
         base.OnSavePlayingData(bClearStage);
