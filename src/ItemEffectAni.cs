@@ -240,7 +240,7 @@ public class ItemEffectAni : MonoBehaviour
                 case eItemBlock.Time:       m_PlayWnd.AddPlayTime( 15.0f );
                                             break;
 
-                case eItemBlock.BigBomb:    m_Game.ClearRandomSelectBlocksOfStage(null, string.Empty);
+                case eItemBlock.BigBomb:    m_Game.ClearRandomSelectBlocksOfStage(m_PlayWnd.gameObject, "OnCheckGameFinish");
                                             break;
             }
         }

@@ -39,4 +39,18 @@ public class ItemTests : GameTest
         Wait(3);
         Assert.True(SceneHost.Board().Count < tiles, Screen());
     }
+
+    [Fact]
+    public void ABigBombThatEmptiesAnInfinityBoardDealsTheNextLevel()
+    {
+        Start();
+        Tap("InfinityBtn");
+        Tap("UIInfinity/Popup/StartBtn");
+        Wait(3);
+        while (SceneHost.Board().Count > 2) Assert.True(Play.Pair(), Screen());
+        PickUp((int)eItemBlock.BigBomb);
+        Wait(3);
+        Assert.Equal(2, PlayerInfo.m_Level);
+        Assert.Equal(8, SceneHost.Board().Count);
+    }
 }
