@@ -65,7 +65,7 @@ public static class Program
                     case "resume": Host.Pause(false); SceneHost.Run(0.1f); break;
                     case "wait": SceneHost.Run(Num(a[1])); break;
                     case "maptool": MapToolCommand(a); break;
-                    case "quit": return 0;
+                    case "quit": Host.Pause(true); return 0;
                     default: Console.WriteLine("unknown command: " + a[0]); break;
                 }
             }

@@ -88,7 +88,20 @@ public static class SceneHost
         return tiles;
     }
 
-    // What is on screen: each window, and each visible label and button with its object path and text.
+    // Active, and shown with every GUI object above it.
+    static bool Shown(GameObject go)
+    {
+        if (!go.activeInHierarchy) return false;
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            NBaseGUI gui = t.gameObject.GetComponent<NBaseGUI>();
+            if (gui != null && !gui.show) return false;
+        }
+        return true;
+    }
+
+    // What is on screen: each window, each visible label and button with its object path and text, each shown
+    // number and gauge with its value.
     public static List<string> Show()
     {
         List<string> lines = new List<string>();
@@ -97,6 +110,18 @@ public static class SceneHost
             string text = (d.Text ?? "").Replace("\n", " / ");
             if (d.Kind == "window") lines.Add(string.Format("[{0}] {1}", d.Path, text));
             else if (text.Length > 0 || d.Kind == "button") lines.Add(string.Format("  {0,-6} {1} \"{2}\" @{3}", d.Kind, d.Path, text, d.Rect));
+        }
+        foreach (GameObject go in Host.Objects)
+        {
+            if (!Shown(go)) continue;
+            Number number = go.GetComponent<Number>();
+            NProgressBar gauge = go.GetComponent<NProgressBar>();
+            NComponent gui = (NComponent)number ?? gauge;
+            if (gui == null) continue;
+            // a number has no digit art here, so it is never laid out: no rect
+            string rect = gui.m_GUIRect.width > 0 ? " @" + gui.m_GUIRect : "";
+            if (number != null) lines.Add(string.Format("  number {0} \"{1}\"{2}", Host.PathOf(go), number.value, rect));
+            else lines.Add(string.Format("  gauge  {0} \"{1:0.#} of {2:0.#}\"{3}", Host.PathOf(go), gauge.fillRate, gauge.max, rect));
         }
         foreach (GameObject go in Host.Objects)
         {

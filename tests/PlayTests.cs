@@ -20,6 +20,9 @@ public class PlayTests : GameTest
         StartStage(1);
         Assert.Equal(19, PlayerInfo.m_Stamina);
         Assert.Equal(8, SceneHost.Board().Count);
+        Assert.Contains("gauge  UIPlay/CharArea/Char/HpGauge \"4 of 4\"", Screen());
+        Play.Pair();
+        Assert.Contains("gauge  UIPlay/CharArea/Char/HpGauge \"3 of 4\"", Screen());
         Play.Pairs();
         Wait(3);
         Assert.NotNull(GameObject.Find("UIStageClear"));
