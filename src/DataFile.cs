@@ -13,9 +13,6 @@ public static class DataFile
 	{
 		List<string[]> rows = new List<string[]>();
 		TextAsset asset = Resources.Load("Data/" + sName) as TextAsset;
-		if(asset == null)
-			return rows;
-		
 		ArrayList lines = NTool.CSVSplit(asset.text);
 		foreach(string line in lines)
 		{

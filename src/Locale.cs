@@ -32,13 +32,6 @@ public static class Locale
 	
 	public static TextStyle TextData(int iID)
 	{
-		TextStyle style;
-		if(m_Texts.TryGetValue(iID, out style))
-			return style;
-		
-		style = new TextStyle();
-		style.m_Text = string.Format("#{0}", iID);
-		style.m_Color = Color.white;
-		return style;
+		return m_Texts[iID];
 	}
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The three missions of each boss stage (Resources/Data/Mission): boss stage|index|kind|stage|value|text.
-/// Kinds: Clear (the stage is cleared), Stars (the stage has at least value stars),
-/// ThemeStars (the boss's theme has at least value stars in all).
+/// Kinds: Clear (the stage is cleared), ThemeStars (the boss's theme has at least value stars in all).
 /// </summary>
 public static class MissionInfo
 {
@@ -26,7 +25,6 @@ public static class MissionInfo
 		switch(row[2])
 		{
 			case "Clear":	return ScoreInfo.isClearStage(stage);
-			case "Stars":	return ScoreInfo.GetStars(stage) >= value;
 			case "ThemeStars":
 				int stars = 0;
 				for(int i = iBossStageNo - 9; i < iBossStageNo; i++)
@@ -39,7 +37,7 @@ public static class MissionInfo
 	public static void GetMissionText(int iBossStageNo, int iIndex, NLabel label)
 	{
 		string[] row;
-		if(label != null && m_Missions.TryGetValue(iBossStageNo * 10 + iIndex, out row))
+		if(m_Missions.TryGetValue(iBossStageNo * 10 + iIndex, out row))
 			label.text = row[5];
 	}
 }

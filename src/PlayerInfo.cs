@@ -97,8 +97,7 @@ public static class PlayerInfo
 	
 	public static void UseItem(int iItem)
 	{
-		if(m_Items[iItem] > 0)
-			m_Items[iItem]--;
+		m_Items[iItem]--;
 	}
 	
 	// The word B,O,N,U,S,T,I,M,E was completed: its letters start again.
@@ -114,9 +113,6 @@ public static class PlayerInfo
 		if(m_Stamina < iStamina || m_Keys < iKey)
 			return false;
 		
-		// A full bar starts its regeneration countdown from now.
-		if(m_Stamina >= m_MaxStaminaCount)
-			m_tNextStaminaAddTime = NTool.UtcTime() + Env.UnitStaminaTime;
 		m_Stamina -= iStamina;
 		m_Keys -= iKey;
 		return true;
@@ -134,7 +130,7 @@ public static class PlayerInfo
 	public static void SetStageClear(bool bClear)
 	{
 		m_isStageClear = bClear;
-		if(bClear && m_StageNo > m_MaxStageNo && m_StageNo <= 70)
+		if(bClear && m_StageNo > m_MaxStageNo)
 			m_MaxStageNo = m_StageNo;
 	}
 	

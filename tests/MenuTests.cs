@@ -92,4 +92,42 @@ public class MenuTests : GameTest
         Assert.Contains("me/photos", FB.Posts[posts]);
         Assert.Contains("image:hellopuppy.png", FB.Posts[posts]);
     }
+
+    [Fact]
+    public void TheStoryMapPagesToTheNextThemeOnlyPastItsBossAndGoesBackToTheMenu()
+    {
+        Start();
+        OpenStory();
+        Tap("Navi/NextBtn");
+        Assert.Equal(1, Scene.m_StageWnd.m_ThemeNo);
+        ScoreInfo.GetData(10).m_isClear = 1;
+        Tap("Navi/NextBtn");
+        Assert.Equal(2, Scene.m_StageWnd.m_ThemeNo);
+        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        Tap("Navi/PrevBtn");
+        Assert.Equal(1, Scene.m_StageWnd.m_ThemeNo);
+        Tap("Navi/MainBtn");
+        Wait(1);
+        Assert.NotNull(GameObject.Find("UIMain"));
+        Assert.Null(GameObject.Find("UIStage"));
+    }
+
+    // The interstitial is asked for at loading and shown on the way back to the menu; a result window asks for the
+    // banner and hides it when it closes.
+    [Fact]
+    public void AdsAreAskedForAtLoadingOnAResultAndOnTheWayBack()
+    {
+        int from = GoogleMobileAds.Common.AdClient.Calls.Count;
+        Start();
+        PlayStage(1);
+        Play.Pairs();
+        Wait(8);
+        Tap("UIStageClear/NextBtn");
+        Wait(1);
+        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        Tap("Navi/MainBtn");
+        Wait(1);
+        Assert.Equal(new[] { "interstitial load", "banner load", "banner hide", "interstitial show", "interstitial load",
+            "interstitial show", "interstitial load" }, GoogleMobileAds.Common.AdClient.Calls.GetRange(from, GoogleMobileAds.Common.AdClient.Calls.Count - from));
+    }
 }

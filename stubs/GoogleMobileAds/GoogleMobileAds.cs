@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plugin (an ad service): BannerView and InterstitialAd hand on to a client
 // that implements the plugin's own client interfaces in src/GoogleMobileAds/Common and reports through IAdListener.
-// A load always succeeds; show, hide and close raise their events. Nothing is displayed and nothing leaves the machine.
+// A load always succeeds; show, hide and close raise their events. What the game asked for is logged; nothing is
+// displayed and nothing leaves the machine.
 using System;
 using System.Collections.Generic;
 using GoogleMobileAds.Common;
@@ -75,24 +76,30 @@ namespace GoogleMobileAds.Api
 
 namespace GoogleMobileAds.Common
 {
-    // The machine's client: it keeps the ad's state; an interstitial shown is at once closed by the player.
+    // The machine's client: it keeps the ad's state and logs what the game asked for; an interstitial shown is at
+    // once closed by the player.
     internal class AdClient : IGoogleMobileAdsBannerClient, IGoogleMobileAdsInterstitialClient
     {
+        // What the game asked for, in order: "banner load", "interstitial show", ...
+        internal static List<string> Calls = new List<string>();
         IAdListener m_Listener;
+        string m_Kind;
         bool m_Loaded, m_Shown;
 
         public AdClient(IAdListener listener) { m_Listener = listener; }
 
-        public void CreateBannerView(string adUnitId, Api.AdSize adSize, Api.AdPosition position) { }
-        public void CreateInterstitialAd(string adUnitId) { }
-        public void LoadAd(Api.AdRequest request) { m_Loaded = true; m_Listener.FireAdLoaded(); }
+        void Call(string what) { Calls.Add(m_Kind + " " + what); }
+        public void CreateBannerView(string adUnitId, Api.AdSize adSize, Api.AdPosition position) { m_Kind = "banner"; }
+        public void CreateInterstitialAd(string adUnitId) { m_Kind = "interstitial"; }
+        public void LoadAd(Api.AdRequest request) { Call("load"); m_Loaded = true; m_Listener.FireAdLoaded(); }
         public bool IsLoaded() { return m_Loaded; }
-        public void ShowBannerView() { m_Shown = true; }
-        public void HideBannerView() { m_Shown = false; }
+        public void ShowBannerView() { Call("show"); m_Shown = true; }
+        public void HideBannerView() { Call("hide"); m_Shown = false; }
         public void DestroyBannerView() { m_Shown = m_Loaded = false; }
         public void ShowInterstitial()
         {
             if (!m_Loaded) return;
+            Call("show");
             m_Loaded = false;
             m_Listener.FireAdOpened();
             m_Listener.FireAdClosing();

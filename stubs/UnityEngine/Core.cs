@@ -179,7 +179,7 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class AsyncOperation : YieldInstruction { public bool isDone { get { return true; } } }
+    public sealed class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -287,7 +287,6 @@ namespace UnityEngine
         public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(x, y, z); }
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;

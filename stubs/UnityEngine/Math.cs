@@ -216,10 +216,9 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        internal Transform m_Transform; internal float m_Distance; internal Vector3 m_Point;
+        internal Transform m_Transform; internal float m_Distance;
         public Transform transform { get { return m_Transform; } }
         public float distance { get { return m_Distance; } }
-        public Vector3 point { get { return m_Point; } }
     }
 
     public struct Keyframe

@@ -13,8 +13,8 @@ namespace UnityEngine
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4 }
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum WrapMode { Once = 1, Loop = 2, Default = 0, ClampForever = 8 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
     public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Time
@@ -57,8 +57,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        internal int m_FingerId; internal Vector2 m_Position, m_Delta; internal TouchPhase m_Phase;
-        public int fingerId { get { return m_FingerId; } }
+        internal Vector2 m_Position, m_Delta; internal TouchPhase m_Phase;
         public Vector2 position { get { return m_Position; } }
         public Vector2 deltaPosition { get { return m_Delta; } }
         public TouchPhase phase { get { return m_Phase; } }
@@ -84,7 +83,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float m_FieldOfView = 60f;
+        float m_FieldOfView = 60f;
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -164,7 +163,7 @@ namespace UnityEngine
                     if (dist <= distance && dist < best)
                     {
                         best = dist;
-                        hitInfo.m_Transform = go.transform; hitInfo.m_Distance = dist; hitInfo.m_Point = p;
+                        hitInfo.m_Transform = go.transform; hitInfo.m_Distance = dist;
                     }
                 }
             }
