@@ -34,6 +34,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "toolkit") { Toolkit.Run(); return 0; }
         SceneHost.Build(Environment.TickCount);
         SceneHost.Load();
         Console.WriteLine("ready: type show, tap NAME, quit ...");

@@ -81,8 +81,8 @@ public class NScrollView : NComponent
 	
 	/// <summary>
 	/// Counts pages per axis by rounding up. A view of 1000 wide over a 400 wide viewport gives 3
-	/// columns. The +1 in the divisor matches the +1 offset ActivePage writes, so a jumped-to page
-	/// reads back as the same page.
+	/// columns. A vertical page is the scroll over the page height, so the +1 offset ActivePage
+	/// writes reads back as the page it jumped to.
 	/// </summary>
 	void UpdatePages()
 	{
@@ -96,7 +96,7 @@ public class NScrollView : NComponent
 			break;
 			
 		case eScrollDirection.Vertical:
-			m_CurrentPage = (int)(m_ScrollViewProperty.m_ScrollPosition.y/(m_Property.m_Position.height+1))+1;
+			m_CurrentPage = (int)(m_ScrollViewProperty.m_ScrollPosition.y/m_Property.m_Position.height)+1;
 			break;
 			
 		case eScrollDirection.Both:
