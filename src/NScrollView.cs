@@ -81,8 +81,8 @@ public class NScrollView : NComponent
 	
 	/// <summary>
 	/// Counts pages per axis by rounding up. A view of 1000 wide over a 400 wide viewport gives 3
-	/// columns. A vertical page is the scroll over the page height, so the +1 offset ActivePage
-	/// writes reads back as the page it jumped to.
+	/// columns. A page is the scroll over the page width or height, in every direction, so the +1
+	/// offset ActivePage writes reads back as the page it jumped to.
 	/// </summary>
 	void UpdatePages()
 	{
@@ -92,7 +92,7 @@ public class NScrollView : NComponent
 		switch( m_ScrollViewProperty.m_ScrollDirection )
 		{
 		case eScrollDirection.Horizontal:
-			m_CurrentPage = (int)(m_ScrollViewProperty.m_ScrollPosition.x/(m_Property.m_Position.width+1))+1;
+			m_CurrentPage = (int)(m_ScrollViewProperty.m_ScrollPosition.x/m_Property.m_Position.width)+1;
 			break;
 			
 		case eScrollDirection.Vertical:
@@ -100,8 +100,8 @@ public class NScrollView : NComponent
 			break;
 			
 		case eScrollDirection.Both:
-			int x = (int)(m_ScrollViewProperty.m_ScrollPosition.x/(m_Property.m_Position.width+1));
-			int y = (int)(m_ScrollViewProperty.m_ScrollPosition.y/(m_Property.m_Position.height+1));
+			int x = (int)(m_ScrollViewProperty.m_ScrollPosition.x/m_Property.m_Position.width);
+			int y = (int)(m_ScrollViewProperty.m_ScrollPosition.y/m_Property.m_Position.height);
 	
 			// Pages are numbered row by row starting at 1: page = column + columns*row + 1.
 			m_CurrentPage = x+m_Cols*y+1;

@@ -15,6 +15,27 @@ public class ToolkitTests : GameTest
         Assert.Equal(new[] { 2, 3, 1 }, pages);
     }
 
+    // ActivePage writes page n one unit past its start; each direction reads it back as page n.
+    [Fact]
+    public void AHorizontalAndATwoWayViewReadBackEveryPageTheyJumpedTo()
+    {
+        Host.Reset(1);
+        Assert.Equal(new[] { 1, 2, 3 }, JumpThrough(eScrollDirection.Horizontal, 400, 3));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, JumpThrough(eScrollDirection.Both, 1200, 9));
+    }
+
+    static List<int> JumpThrough(eScrollDirection direction, float height, int count)
+    {
+        NScrollView scroll = new GameObject("ScrollView").AddComponent<NScrollView>();
+        scroll.m_Property.m_Position = new Rect(0, 0, 640, 400);
+        scroll.m_ScrollViewProperty.m_ViewRect = new Rect(0, 0, 1920, height);
+        scroll.scrollDirection = direction;
+        SceneHost.Run(0.1f);
+        List<int> pages = new List<int>();
+        for (int i = 1; i <= count; i++) { scroll.activePage = i; SceneHost.Run(0.1f); pages.Add(scroll.currentPage); }
+        return pages;
+    }
+
     // A gap of 23 with factor 5 steps by 4 until less than a step is left, then lands on the target and notifies.
     [Fact]
     public void AnAnimateNumberCountsToItsTargetAndNotifiesOnce()
