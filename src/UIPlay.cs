@@ -12,7 +12,7 @@ public class UIPlay : UIPlayBase {
     private NLabel m_AutoRefreshObj;
     protected GameObject m_CharObj;
     private bool m_isPause = false;
-    protected MapData m_MapDataObj;
+    private MapData m_MapDataObj;
 
     public override void InitData() {
         GameObject charArea = NTool.GetChildGameObject(gameObject, "CharArea");
@@ -20,9 +20,7 @@ public class UIPlay : UIPlayBase {
         // references below.
         if (m_CharObj == null) {
             m_MapDataObj = MapInfo.GetMap();            // 맵정보 가져오기
-            int boss_ind = Util.ComputeStageIndex(PlayerInfo.m_StageNo);
-            string resName = string.Format("Prefab/Char/Char{0:D2}", boss_ind);
-            m_CharObj = (GameObject)Instantiate(	Resources.Load(resName));
+            m_CharObj = (GameObject)Instantiate(	Resources.Load(CharResName()));
 			m_CharObj.name = "Char";
 			m_CharObj.transform.parent = charArea.transform;
 			m_CharObj.transform.localPosition = Vector3.zero;
@@ -38,6 +36,12 @@ public class UIPlay : UIPlayBase {
         m_AutoRefreshObj = (NLabel)NTool.GetChildComponent(gameObject, "AutoRefresh/Val");
         m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount(10));
         base.InitData();
+    }
+
+    // The character prefab of the stage; a boss stage names its boss instead.
+    protected virtual string CharResName() {
+        int boss_ind = Util.ComputeStageIndex(PlayerInfo.m_StageNo);
+        return string.Format("Prefab/Char/Char{0:D2}", boss_ind);
     }
 
     /// <summary>

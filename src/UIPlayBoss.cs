@@ -8,18 +8,8 @@ public class UIPlayBoss : UIPlay {
 
     private bool m_isClear = false;
 
-    public override void InitData() {
-        if (m_CharObj == null) {
-            m_MapDataObj = MapInfo.GetMap();
-            string resName = string.Format("Prefab/Char/Boss{0:D2}", Util.ComputeThemeNo(PlayerInfo.m_StageNo));
-            m_CharObj = (GameObject)Instantiate(Resources.Load(resName));
-            m_CharObj.name = "Char";
-            m_CharObj.transform.parent = NTool.GetChildGameObject(gameObject, "CharArea").transform;
-            m_CharObj.transform.localPosition = Vector3.zero;
-            m_CharObj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            m_CharObj.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
-        }
-        base.InitData();
+    protected override string CharResName() {
+        return string.Format("Prefab/Char/Boss{0:D2}", Util.ComputeThemeNo(PlayerInfo.m_StageNo));
     }
 
     public override void OnDead() {

@@ -23,7 +23,7 @@ public class BossTests : GameTest
     {
         ReachBoss();
         Assert.Equal(5, PlayerInfo.m_Keys);
-        Assert.NotNull(GameObject.Find("UIPlayBoss/CharArea/Char"));
+        Assert.Equal(eCharType.Boss, GameObject.Find("UIPlayBoss/CharArea/Char").GetComponent<BossCharAni>().m_CharacterType);
         Play.Pairs();
         Wait(8);
         Tap("UIBossClear/NextBtn");
