@@ -64,7 +64,7 @@ using UnityEngine;
 			m_Start = true;
 			m_TargetValue += iValue;
 			// The step is computed only when an animation starts; adds made while one runs move
-			// the target but keep this step size.
+			// the target but keep this step size, turned toward the target on the next tick.
 			m_Increment = m_TargetValue - GetValue();
 			// Integer division truncates toward zero, e.g. target 1,000 from 0 with factor 5 gives
 			// a step of 200, so five ticks.
@@ -132,6 +132,7 @@ using UnityEngine;
 				int iValue = GetValue();
 				int iCalc = m_TargetValue - iValue;
 				if(iCalc != 0 ){
+					if((iCalc > 0) != (m_Increment > 0)) m_Increment = -m_Increment;
 					// 현재 값과 타겟값의 차이가 증/감량보다 작으면 연산 종료, 처리후 이벤트 발생
 					// Close calculation, after process event occurs
 					// if difference between the current value and the target value is lower than increment/decrement

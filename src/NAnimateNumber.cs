@@ -69,7 +69,7 @@ using UnityEngine;
 			m_Start = true;
 			m_TargetValue += iValue;
 			// The step is fixed when an animation starts; AddValue calls during it only move the
-			// target.
+			// target, and the step turns toward it on the next tick.
 			m_Increment = m_TargetValue - GetValue();
 			// Truncating division, e.g. a gap of 23 with factor 5 gives a step of 4; a factor of
 			// zero or below counts as 1.
@@ -93,6 +93,7 @@ using UnityEngine;
 				int iCalc = m_TargetValue - iValue;
 				
 				if(iCalc != 0 ){
+					if((iCalc > 0) != (m_Increment > 0)) m_Increment = -m_Increment;
 					// 현재 값과 타겟값의 차이가 증/감량보다 작으면 연산 종료, 처리후 이벤트 발생
 					// Close calculation, after process event occurs
 					// if difference between the current value and the target value is lower than increment/decrement

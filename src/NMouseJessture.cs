@@ -91,7 +91,7 @@ public class NMouseJessture : MonoBehaviour
 
 			// Vertical mouse movement tilts around x and horizontal movement rolls around z. The
 			// original y rotation is dropped.
-			m_Target.rotation	= Quaternion.Euler(m_OriginRot.x + m_RotY, 0.0f, m_OriginRot.z - m_RotX);
+			m_Target.localRotation	= Quaternion.Euler(m_OriginRot.x + m_RotY, 0.0f, m_OriginRot.z - m_RotX);
 			}
 		}
 

@@ -109,12 +109,14 @@ public class NProgressBar : NComponent
 
 				GUI.DrawTextureWithTexCoords(MyRect, m_Style.normal.background, new Rect(0, 0, 1, 1));
 
-				// A negative max is reset to 0 and the foreground is skipped for this frame. Note
-				// that GUI.color is not restored on this path.
-				if (m_Max < 0.0f)
+				// A max of 0 or below is reset to 0 and the foreground is skipped for this frame;
+				// the colour is restored and the children are drawn as on the other path.
+				if (m_Max <= 0.0f)
 					{
 					m_Max = 0;
 					m_Fill = 0;
+					GUI.color = CSave;
+					base.OnDraw();
 					return;
 					}
 				else

@@ -140,6 +140,9 @@ public class NScrollView : NComponent
 			return;
 		
 		int pages = GetPages();
+		// No page yet while the view rect is empty.
+		if(pages<1)
+			return;
 		if(iPageNo<1) iPageNo = 1;
 		if(iPageNo>pages) iPageNo = pages;
 		

@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Countdown label shown as mm:ss. Each draw subtracts the time elapsed since the previous draw
-/// from m_MaxTime. The callback fires once, when the rounded remaining time changes and has reached
-/// 0.
+/// from m_MaxTime. The callback fires once, when the remaining time has reached 0.
 /// </summary>
 [ExecuteInEditMode]
 public class NTimer : NLabel
@@ -90,8 +89,8 @@ public class NTimer : NLabel
 			float spanTime = Time.time-m_LastTime;
 			m_MaxTime-=spanTime;
 			// Compares the rounded value to the shown one so the label text is rebuilt only when
-			// the displayed second changes.
-			if( (int)(m_MaxTime+0.5f) != GetValue() )
+			// the displayed second changes, or when the time has run out.
+			if( (int)(m_MaxTime+0.5f) != GetValue() || m_MaxTime<=0 )
 			{
 				if(m_MaxTime<=0)
 				{

@@ -56,7 +56,7 @@ public static class NTool
 
 			Texture tex3D = Resources.Load(sTexturePath) as Texture;
 			if(tex3D != null)
-				m_3DTextureDic.Add(sTexturePath, (Texture2D)tex3D);
+				m_3DTextureDic.Add(sTexturePath, tex3D);
 			return tex3D;
 		}
 		return null;

@@ -175,7 +175,7 @@ public class NTouchJessture : MonoBehaviour
 						
 						// Vertical finger motion tilts about x and horizontal motion turns about
 						// z. The y angle is always 0.
-						m_Target.rotation = Quaternion.Euler(m_OriginRot.x + m_RotY, 0f, m_OriginRot.z - m_RotX);
+						m_Target.localRotation = Quaternion.Euler(m_OriginRot.x + m_RotY, 0f, m_OriginRot.z - m_RotX);
 					}
 				}
 			}

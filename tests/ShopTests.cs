@@ -91,8 +91,11 @@ public class ShopTests : GameTest
     {
         Start();
         PlayStage(1);
-        Wait(62);
+        // offered as the shown time reaches 0, not a second and a half later
+        while (Scene.m_PlayWnd.GetRemainTime() > 0) Wait(0.1f);
+        Wait(0.7f);
         Assert.NotNull(GameObject.Find("UITimeCharge"));
+        Wait(1);
         Tap("UITimeCharge/BuyBtn");
         Assert.NotNull(GameObject.Find("UITimeCharge"));
 

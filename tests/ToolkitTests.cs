@@ -51,4 +51,24 @@ public class ToolkitTests : GameTest
         Assert.Equal(new[] { 4, 8, 12, 16, 20, 23 }, values);
         Assert.Equal(1, number.GetComponent<Toolkit.Listener>().m_Notified);
     }
+
+    // A target moved behind the shown value, while the count runs, turns the count around.
+    [Fact]
+    public void AnAnimatedNumberAndLabelTurnBackToATargetMovedBehindThem()
+    {
+        Host.Reset(1);
+        NAnimateNumber number = Toolkit.Counter();
+        NAnimateLabel label = new GameObject("Label").AddComponent<NAnimateLabel>();
+        label.InitValue(0);
+        label.AddValue(23);
+        Host.Frame(SceneHost.Step);
+        Host.Frame(SceneHost.Step);
+        Host.Frame(SceneHost.Step);
+        number.AddValue(-20);
+        label.AddValue(-20);
+        for (int i = 0; i < 100; i++) Host.Frame(SceneHost.Step);
+        Assert.Equal(3, number.value);
+        Assert.Equal(1, number.GetComponent<Toolkit.Listener>().m_Notified);
+        Assert.Equal(3, label.GetValue());
+    }
 }
