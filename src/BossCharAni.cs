@@ -156,10 +156,11 @@ public class BossCharAni : MonoBehaviour
                                     break;
         }
 
+        // Remembers the position at the first hit so the shake can be undone when the damage time
+        // runs out; a hit mid-shake keeps it.
+        if(m_isDamage == false)
+            m_OrginPos              = m_BossCharObj.position;
         m_isDamage                  = true;
-        // Remembers the position at the hit so the shake can be undone when the damage time runs
-        // out.
-        m_OrginPos                  = m_BossCharObj.position;
 
         m_BossCharObj.animIndex     = ani;
         m_BossCharObj.Play();
@@ -237,6 +238,9 @@ public class BossCharAni : MonoBehaviour
 
         m_BossCharObj.animIndex         = ani;
 
+        // Mid-shake it faints where it was hit; otherwise where it stands.
+        if(m_isDamage == false)
+            m_OrginPos                  = m_BossCharObj.position;
         m_OrginPos.y                    = m_OriginY;    
         m_BossCharObj.position          = m_OrginPos;
         m_BossCharObj.Play();

@@ -98,6 +98,10 @@ public class MapTool : MonoBehaviour
         Vector3 center_max = Vector3.zero;
         foreach(Transform block in transform)
         {
+            // The anchor is left out of the bounds as it is of the stage.
+            if(block.name.Equals("Center"))
+               continue;
+
             Vector3 block_position = block.position;
 
             if(center_min.x > block_position.x)
@@ -184,6 +188,8 @@ public class MapTool : MonoBehaviour
 
         string filename = string.Format("stage_{0:D3}", iStageIdx);
         GameObject script = Instantiate(Resources.Load("Prefab/Map/" + filename)) as GameObject;
+        if(script == null)
+            return;
         script.name = filename;
         script.transform.position = Vector3.zero;
         script.transform.localScale = new Vector3(1f, 1f, 1f);

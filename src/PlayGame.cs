@@ -104,7 +104,7 @@ public class PlayGame : MonoBehaviour
             // the pair it is clearing.
             Unselect();
             // Each type is drawn without replacement, so every type is visited at most once.
-            while(tTypeList.Count > 0){
+            while(tTypeList.Count > 0 && iSum < 5){
                 int iRnd = UnityEngine.Random.Range(0, tTypeList.Count);
                 int iType = tTypeList[iRnd];
                 tTypeList.RemoveAt(iRnd);
@@ -163,8 +163,7 @@ public class PlayGame : MonoBehaviour
                             m_objSelect2 = null;
 
                             iSum++;
-                            // The break only leaves the inner loop. The outer while keeps going,
-                            // so more than five pairs can still be cleared.
+                            // The break leaves the inner loop; the outer while stops on iSum too.
                             if(iSum >= 5){
                                 break;
                             }

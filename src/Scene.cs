@@ -350,6 +350,7 @@ public class Scene : MonoBehaviour {
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "hellopuppy.png");
@@ -881,8 +882,8 @@ public class Scene : MonoBehaviour {
       
     
     void Update() {
-        //ESC 입렦시 종료처리
-        if (Input.GetKeyUp(KeyCode.Escape)) {
+        //ESC 입렦시 종료처리 (the sound objects come with the loading, so not before)
+        if (Input.GetKeyUp(KeyCode.Escape) && m_SoundEffectObj1 != null) {
             m_SoundEffectObj1.PlayClick();
             
             GameObject obj = null;

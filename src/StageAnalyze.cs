@@ -25,10 +25,10 @@ public class StageAnalyze : MonoBehaviour {
     /// known. Neighbours are rechecked, because the new block can cover or flank them.
     /// </summary>
     public bool SetStageData(string sPos) {
-        m_Updated = true;
         if (m_StageData.ContainsKey(sPos)) {
             return false;
         }
+        m_Updated = true;
         int iFloor = 0, iRow = 0, iCol = 0;
         StageMath.ConvertPos(sPos, ref iFloor, ref iRow, ref iCol);
 

@@ -44,9 +44,9 @@ public static class StageMath
     }
     /// <summary>
     /// Draws types from the remaining counts. When the first tile of a pair sees an even count, it
-    /// takes one off, so the second tile removes the type once its count is 1 or less. For example,
-    /// 4 becomes 3, and after the pair a count of 3 stays in the dictionary. Returns null when no
-    /// type is left.
+    /// takes one off, and the second tile takes one more or removes the type once its count is 1 or
+    /// less. For example, 4 becomes 3 and then 2, so two pairs are dealt. Returns null when no type
+    /// is left.
     /// </summary>
     public static GameObject CreateBlockObj(ref Dictionary<int, int> Blocks, ref int iBlockID, ref int iPair) {
         if (Blocks.Count == 0) return null;
@@ -64,6 +64,7 @@ public static class StageMath
             if ((Blocks[iBlockID] - 1) <= 0) {
                 Blocks.Remove(iBlockID);
             }
+            else Blocks[iBlockID]--;
         }
         return InstantiateBlockObj(iBlockID);
     }

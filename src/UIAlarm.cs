@@ -53,8 +53,9 @@ public class UIAlarm : MonoBehaviour
         m_Bar[0].OnDrawGUI();
         m_Bar[1].OnDrawGUI();
         
-        // OnGUI can run more than once per frame, so the flash can come faster than every 0.3 s.
-        m_Time += Time.deltaTime;
+        // OnGUI runs once per GUI event, so the time is counted on the repaint alone.
+        if( Event.current.type==EventType.Repaint )
+            m_Time += Time.deltaTime;
         if( m_Time>0.3f )
         {
             m_Time = 0.0f;

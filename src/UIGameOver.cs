@@ -142,6 +142,8 @@ public class UIGameOver : MonoBehaviour
     
     public void OnClickUpgradeBtn()
     {
+        // Ignored while the upgrade bar runs, so the gold is taken once per level.
+        if( m_isPause==true ) { return; }
         Scene.m_SoundEffectObj1.PlayClick();
         
         // No data for the next level means max level; the click does nothing.
@@ -151,7 +153,8 @@ public class UIGameOver : MonoBehaviour
             return;
         }
         WeaponData WData = WeaponInfo.GetWeaponData(PlayerInfo.m_AttackPoint);
-        // On failure the window closes and the flow goes to the gold shop.
+        // On failure the window closes and the flow goes to the gold shop, with the gains credited
+        // first if the counts have not ended.
         if( PlayerInfo.UpgradeWeapon(WData.iUpgradeNeedGold) )
         {
            m_isPause = true;
@@ -165,6 +168,7 @@ public class UIGameOver : MonoBehaviour
         }
         else
         {
+           if( m_DoneBtn.enable==false ) { OnAnimateShowKeyEnd(); }
            Destroy(gameObject);
            Scene.HideTopMenu ();
            Scene.HideBanner();

@@ -192,7 +192,8 @@ public class UIPlay : UIPlayBase {
         }
     }
     /// <summary>
-    /// A boss whose HP reached 0 while the board was refreshing still dies here.
+    /// A boss whose HP reached 0 while the board was refreshing still dies here, and play stays
+    /// locked as after any other death.
     /// </summary>
     public override void OnStageRefreshed() {
         ShowRefreshLabel(false);
@@ -203,6 +204,7 @@ public class UIPlay : UIPlayBase {
         m_isPause = false;
         if (isDead()) {
             OnDead();
+            m_isPause = true;
         }
     }
     /// <summary>

@@ -36,15 +36,15 @@ public class UIPlayBase : MonoBehaviour {
         m_isPauseTimer = false;
     }
     public void PauseTimer() {
-        m_Alarm.ToggleOff();
+        if (m_Alarm != null) m_Alarm.ToggleOff();
         m_PlayTimer.PauseTimer();
         m_isPauseTimer = true;
     }
     public void ResumeTimer() {
         // The alarm is on only while 1..10 s remain, so resuming at 0 leaves it silent.
-        if (m_PlayTimer.GetValue() > 0 && m_PlayTimer.GetValue() <= 10) {
+        if (m_Alarm != null && m_PlayTimer.GetValue() > 0 && m_PlayTimer.GetValue() <= 10) {
             m_Alarm.ToggleOn();
-        } else {
+        } else if (m_Alarm != null) {
             m_Alarm.ToggleOff();
         }
         m_PlayTimer.ResumeTimer();
@@ -53,15 +53,15 @@ public class UIPlayBase : MonoBehaviour {
     public void AddPlayTime(float iTime) {
         m_PlayTimer.AddTime(iTime);
         // Unlike ResumeTimer, this also turns the alarm on at 0 or below.
-        if (m_PlayTimer.GetValue() <= 10) {
+        if (m_Alarm != null && m_PlayTimer.GetValue() <= 10) {
             m_Alarm.ToggleOn();
-        } else {
+        } else if (m_Alarm != null) {
             m_Alarm.ToggleOff();
         }
     }
     public virtual void OnTimeout() {
         m_isPauseTimer = true;
-        m_Alarm.ToggleOff();
+        if (m_Alarm != null) m_Alarm.ToggleOff();
     }
     public int GetRemainTime() {
         return m_PlayTimer.GetValue();
@@ -74,7 +74,7 @@ public class UIPlayBase : MonoBehaviour {
     }
     public void ResetCombo() {
         m_ComboEffect.Reset();
-        m_Alarm.ToggleOff();
+        if (m_Alarm != null) m_Alarm.ToggleOff();
     }
     public void PauseCombo() {
         m_ComboEffect.Pause();

@@ -105,7 +105,7 @@ public class UIZoom : MonoBehaviour {
                 return;
             }
             
-            if (touch.phase == TouchPhase.Ended)
+            if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 m_ClickZoomIn  = false;
                 m_ClickZoomOut = false;

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,5 +53,25 @@ public class ItemTests : GameTest
         Wait(3);
         Assert.Equal(2, PlayerInfo.m_Level);
         Assert.Equal(8, SceneHost.Board().Count);
+    }
+
+    // Four tiles of one type and four of another, as this seed deals stage 1.
+    [Fact]
+    public void AnOwnedRefreshItemReshufflesTheSameTiles()
+    {
+        Start();
+        PlayStage(1);
+        string tiles = Types();
+        PlayerInfo.AddItem((int)eItemBlock.Refresh, 1);
+        Scene.m_PlayWnd.OnLastDamage(new WeaponOperation { m_Conditon = eWeaponCondition.Refresh });
+        Wait(4);
+        Assert.Equal(0, PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
+        Assert.Equal("001 001 001 001 002 002 002 002", tiles);
+        Assert.Equal(tiles, Types());
+    }
+
+    static string Types()
+    {
+        return string.Join(" ", SceneHost.Board().Values.Select(t => t.Substring(0, 3)).OrderBy(t => t));
     }
 }

@@ -42,4 +42,44 @@ public class PlayTests : GameTest
         Assert.True(ScoreInfo.isClearStage(1));
         Assert.Equal(3, ScoreInfo.GetStars(1));
     }
+
+    // Hit again mid-shake, it settles where the first hit found it; it faints where it has walked to since.
+    [Fact]
+    public void TheMonsterShakesBackToWhereItWasHitAndFaintsWhereItStands()
+    {
+        Start();
+        PlayStage(1);
+        GameObject monster = GameObject.Find("UIPlay/CharArea/Char");
+        NSpriteAnimator sprite = monster.GetComponent<NSpriteAnimator>();
+        BossCharAni ani = monster.GetComponent<BossCharAni>();
+        Rect hit = sprite.position;
+        ani.Damage();
+        Wait(0.2f);
+        ani.Damage();
+        Wait(1.1f);
+        Assert.InRange(sprite.position.x, hit.x - 4, hit.x + 4);
+        Wait(1);
+        Rect walked = sprite.position;
+        ani.Dead();
+        Assert.Equal(walked.x, sprite.position.x);
+        Assert.Equal(walked.width, sprite.position.width);
+    }
+
+    // Killed while the board is refreshed, it dies when the refresh ends; a later outcome opens no other end.
+    [Fact]
+    public void AMonsterKilledDuringARefreshDiesOnce()
+    {
+        Start();
+        PlayStage(1);
+        PlayerInfo.AddItem((int)eItemBlock.Refresh, 1);
+        UIPlayBase play = Scene.m_PlayWnd;
+        play.OnLastDamage(new WeaponOperation { m_Conditon = eWeaponCondition.Refresh });
+        play.SetHp(0);
+        play.OnLastDamage(new WeaponOperation { m_Conditon = eWeaponCondition.Dead });
+        Wait(4);
+        play.OnLastDamage(new WeaponOperation { m_Conditon = eWeaponCondition.NoMore });
+        Wait(4);
+        Assert.NotNull(GameObject.Find("UIStageClear"));
+        Assert.Null(GameObject.Find("UIGameOver"));
+    }
 }

@@ -74,4 +74,37 @@ public class ProgressTests : GameTest
         Wait(2);
         Assert.Contains("You have cleared every theme", Screen());
     }
+
+    // A second tap while the bar fills pays nothing; a tap short of gold before the counts end keeps the gains.
+    [Fact]
+    public void AtGameOverTheWeaponIsUpgradedOnceAndTheGainsAreKeptWhenGoldIsShort()
+    {
+        Start();
+        PlayStage(1);
+        PlayerInfo.m_Golds = 1000;
+        Scene.OnCreate_UIGameOver();
+        Wait(8);
+        Tap("UIGameOver/Bg/Weapon/UpgradeBtn");
+        Tap("UIGameOver/Bg/Weapon/UpgradeBtn");
+        Wait(3);
+        Assert.Equal(2, PlayerInfo.m_AttackPoint);
+        Assert.Equal(950, PlayerInfo.m_Golds);
+        Tap("UIGameOver/DoneBtn");
+        Wait(1);
+        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+
+        PlayStage(1);
+        Scene.m_PlayWnd.m_Game.InstantiateItem((int)eItemBlock.Gold10);
+        Wait(0.3f);
+        Tap("Item_Money100");
+        PlayerInfo.m_Golds = 0;
+        Assert.Equal(10, PlayerInfo.m_GainGolds);
+        Scene.OnCreate_UIGameOver();
+        Wait(0.5f);
+        Tap("UIGameOver/Bg/Weapon/UpgradeBtn");
+        Wait(1);
+        Assert.Null(GameObject.Find("UIGameOver"));
+        Restart();
+        Assert.Equal(10, PlayerInfo.m_Golds);
+    }
 }

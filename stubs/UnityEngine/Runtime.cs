@@ -14,7 +14,7 @@ namespace UnityEngine
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4 }
     public enum WrapMode { Once = 1, Loop = 2, Default = 0, ClampForever = 8 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Time
