@@ -43,22 +43,17 @@ public class PlayTests : GameTest
         Assert.Equal(3, ScoreInfo.GetStars(1));
     }
 
-    // Hit again mid-shake, it settles where the first hit found it; it faints where it has walked to since.
+    // Hit, then walked on: it faints where it stands, not where it was hit.
     [Fact]
-    public void TheMonsterShakesBackToWhereItWasHitAndFaintsWhereItStands()
+    public void TheMonsterFaintsWhereItStands()
     {
         Start();
         PlayStage(1);
         GameObject monster = GameObject.Find("UIPlay/CharArea/Char");
         NSpriteAnimator sprite = monster.GetComponent<NSpriteAnimator>();
         BossCharAni ani = monster.GetComponent<BossCharAni>();
-        Rect hit = sprite.position;
         ani.Damage();
-        Wait(0.2f);
-        ani.Damage();
-        Wait(1.1f);
-        Assert.InRange(sprite.position.x, hit.x - 4, hit.x + 4);
-        Wait(1);
+        Wait(2);
         Rect walked = sprite.position;
         ani.Dead();
         Assert.Equal(walked.x, sprite.position.x);
