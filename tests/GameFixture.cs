@@ -35,7 +35,21 @@ public abstract class GameTest : IDisposable
     {
         Tap("StoryBtn");
         Wait(1);
+        PastDialogs();
+    }
+
+    // Taps Next through the story dialogs on screen.
+    protected void PastDialogs()
+    {
         while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+    }
+
+    // An item flown in and tapped, as the play window spawns one.
+    protected void PickUp(int item)
+    {
+        Scene.m_PlayWnd.m_Game.InstantiateItem(item);
+        Wait(0.3f);
+        Tap(PlayGame.m_ItemName[item - 1]);
     }
 
     // A stage started as the stage map starts it; the tutorial is taken as seen unless asked for.

@@ -4,13 +4,6 @@ using Xunit;
 
 public class ItemTests : GameTest
 {
-    void PickUp(int item)
-    {
-        Scene.m_PlayWnd.m_Game.InstantiateItem(item);
-        Wait(0.3f);
-        Tap(PlayGame.m_ItemName[item - 1]);
-    }
-
     [Fact]
     public void ATimeItemAddsFifteenSecondsAndALetterLightsItsLetter()
     {

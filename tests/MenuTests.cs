@@ -103,7 +103,7 @@ public class MenuTests : GameTest
         ScoreInfo.GetData(10).m_isClear = 1;
         Tap("Navi/NextBtn");
         Assert.Equal(2, Scene.m_StageWnd.m_ThemeNo);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        PastDialogs();
         Tap("Navi/PrevBtn");
         Assert.Equal(1, Scene.m_StageWnd.m_ThemeNo);
         Tap("Navi/MainBtn");
@@ -124,7 +124,7 @@ public class MenuTests : GameTest
         Wait(8);
         Tap("UIStageClear/NextBtn");
         Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        PastDialogs();
         Tap("Navi/MainBtn");
         Wait(1);
         Assert.Equal(new[] { "interstitial load", "banner load", "banner hide", "interstitial show", "interstitial load",

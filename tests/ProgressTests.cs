@@ -45,9 +45,7 @@ public class ProgressTests : GameTest
         Start();
         for (int i = 1; i <= 8; i++) PlayerInfo.AddItem(i, 1);
         PlayStage(1);
-        Scene.m_PlayWnd.m_Game.InstantiateItem((int)eItemBlock.E);
-        Wait(0.3f);
-        Tap("Item_E");
+        PickUp((int)eItemBlock.E);
         Wait(8);
         Assert.Equal(eStageType.Bonus_Stage, Scene.m_StageType);
         Assert.NotNull(GameObject.Find("UIPlayBonus"));
@@ -91,12 +89,10 @@ public class ProgressTests : GameTest
         Assert.Equal(950, PlayerInfo.m_Golds);
         Tap("UIGameOver/DoneBtn");
         Wait(1);
-        while (GameObject.Find("UIMentDlg") != null) { Tap("UIMentDlg/NextBtn"); Wait(0.5f); }
+        PastDialogs();
 
         PlayStage(1);
-        Scene.m_PlayWnd.m_Game.InstantiateItem((int)eItemBlock.Gold10);
-        Wait(0.3f);
-        Tap("Item_Money100");
+        PickUp((int)eItemBlock.Gold10);
         PlayerInfo.m_Golds = 0;
         Assert.Equal(10, PlayerInfo.m_GainGolds);
         Scene.OnCreate_UIGameOver();
