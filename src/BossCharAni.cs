@@ -78,9 +78,9 @@ public class BossCharAni : MonoBehaviour
             int ani                  = 0;
             switch(m_CharacterType)
             {
-                // Random.Range with ints excludes the upper bound, so the boss picks only MOVE or
-                // MOVE+1.
-                case eCharType.Boss :   ani = Random.Range((int)eBossCharAniSeq.Laugh, (int)eBossCharAniSeq.Laugh+2);
+                // Random.Range with ints excludes the upper bound, so the boss picks only Laugh or
+                // Walk.
+                case eCharType.Boss :   ani = Random.Range((int)eBossCharAniSeq.Laugh, (int)eBossCharAniSeq.Walk+1);
                                         m_Tick                  = m_BossAniTime[ani];
                                         break;
                 case eCharType.Slime :  ani = (int)eSlimeCharAniSeq.Walk;
@@ -98,10 +98,9 @@ public class BossCharAni : MonoBehaviour
 		if(m_isDamage == true || m_isDead == true) 
 			return;
 
-		// Only MOVE+1 for the boss, or MOVE for the slime, actually walks; the other state stands
-		// still.
+		// Only Walk, for the boss or the slime, actually moves; the other state stands still.
 		if	(
-                (m_CharacterType == eCharType.Boss && m_BossCharObj.animIndex == (int)eBossCharAniSeq.Laugh+1) ||
+                (m_CharacterType == eCharType.Boss && m_BossCharObj.animIndex == (int)eBossCharAniSeq.Walk) ||
                 (m_CharacterType == eCharType.Slime && m_BossCharObj.animIndex == (int)eSlimeCharAniSeq.Walk)
             )
 		{
@@ -146,7 +145,7 @@ public class BossCharAni : MonoBehaviour
         int ani                     = 0;
         switch(m_CharacterType)
         {
-            // Picks ATTACK1 through ATTACK2 inclusive, because of the +1 on the exclusive upper
+            // Picks Hit_Leg through Hit_Eye inclusive, because of the +1 on the exclusive upper
             // bound.
             case eCharType.Boss :   ani = Random.Range((int)eBossCharAniSeq.Hit_Leg, (int)eBossCharAniSeq.Hit_Eye+1);
                                     m_Tick                  = m_BossAniTime[ani];

@@ -197,9 +197,9 @@ public class ItemEffectAni : MonoBehaviour
 
         obj.GetComponent<ParticleSystem>().Play();
         
-        // IDs from 1 up to but not including BonusMax are the letters; BonusMax itself and later
-        // values are the items and reward kinds below.
-        if(1 <= m_ItemID && m_ItemID < (int)eItemBlock.BonusMax)
+        // IDs from B up to but not including BonusMax are the letters; Refresh and later values
+        // are the items and reward kinds below.
+        if((int)eItemBlock.B <= m_ItemID && m_ItemID < (int)eItemBlock.BonusMax)
         {
             m_PlayWnd.OnAddBonusItem( (eItemBlock)m_ItemID );
         }
@@ -207,37 +207,36 @@ public class ItemEffectAni : MonoBehaviour
         {
             switch((eItemBlock)m_ItemID)
             {
-                // The ItemMax value doubles as the 2-gold reward.
-                case eItemBlock.ItemMax:    PlayerInfo.m_GainGolds+=2;
-                                            m_PlayWnd.OnAddGold( 2 );
+                case eItemBlock.Gold2:      PlayerInfo.m_GainGolds+=(int)eGoods.Gold2;
+                                            m_PlayWnd.OnAddGold( (int)eGoods.Gold2 );
                                             break;
-                case eItemBlock.Gold5:      PlayerInfo.m_GainGolds+=5;
-                                            m_PlayWnd.OnAddGold( 5 );
+                case eItemBlock.Gold5:      PlayerInfo.m_GainGolds+=(int)eGoods.Gold5;
+                                            m_PlayWnd.OnAddGold( (int)eGoods.Gold5 );
                                             break;
-                case eItemBlock.Gold10:     PlayerInfo.m_GainGolds+=10;
-                                            m_PlayWnd.OnAddGold( 10 );
+                case eItemBlock.Gold10:     PlayerInfo.m_GainGolds+=(int)eGoods.Gold10;
+                                            m_PlayWnd.OnAddGold( (int)eGoods.Gold10 );
                                             break;
-                case eItemBlock.Point100:   PlayerInfo.m_Score+=100;
+                case eItemBlock.Point100:   PlayerInfo.m_Score+=(int)eGoods.Point100;
                                             break;
-                case eItemBlock.Point500:   PlayerInfo.m_Score+=500;
+                case eItemBlock.Point500:   PlayerInfo.m_Score+=(int)eGoods.Point500;
                                             break;
-                case eItemBlock.Point1000:  PlayerInfo.m_Score+=1000;
+                case eItemBlock.Point1000:  PlayerInfo.m_Score+=(int)eGoods.Point1000;
                                             break;
                 case eItemBlock.Key:       PlayerInfo.m_GainKeys++;
                                             break;
 
 
-                case eItemBlock.BonusMax:   PlayerInfo.AddItem(m_ItemID, 1);
-                                            m_PlayWnd.OnAddRefreshItem(eItemBlock.BonusMax);
+                case eItemBlock.Refresh:    PlayerInfo.AddItem(m_ItemID, 1);
+                                            m_PlayWnd.OnAddRefreshItem(eItemBlock.Refresh);
                                             break;
 
-                // Adds one of item 10 and 15 seconds of play time together.
-                case eItemBlock.RefreshAndTime: PlayerInfo.AddItem(10,1);
-                                                m_PlayWnd.AddPlayTime(15.0f);
-                                                m_PlayWnd.OnAddRefreshItem(eItemBlock.BonusMax);
+                // Adds one refresh item and the play time together.
+                case eItemBlock.RefreshAndTime: PlayerInfo.AddItem((int)eItemBlock.Refresh,1);
+                                                m_PlayWnd.AddPlayTime((int)eGoods.RefreshAndTime);
+                                                m_PlayWnd.OnAddRefreshItem(eItemBlock.Refresh);
                                                 break;
 
-                case eItemBlock.Time:       m_PlayWnd.AddPlayTime( 15.0f );
+                case eItemBlock.Time:       m_PlayWnd.AddPlayTime( (int)eGoods.Time );
                                             break;
 
                 case eItemBlock.BigBomb:    m_Game.ClearRandomSelectBlocksOfStage(m_PlayWnd.gameObject, "OnCheckGameFinish");

@@ -32,7 +32,7 @@ public class PlayGame : MonoBehaviour
     GameObject m_BossChar;
 
     // Item rand type
-    int m_ItemRandType = 11;
+    int m_ItemRandType = (int)eRandType.Item1;
 
     /// <summary>
     /// Item IDs are 1-based: ID n maps to entry n-1, so valid IDs run from 1 to m_ItemName.Length
@@ -70,12 +70,12 @@ public class PlayGame : MonoBehaviour
         m_PlayWnd = Scene.m_PlayWnd;
 
 
-        // Infinity stages always draw items from rand type 10. Other stages take theirs from
-        // MapInfo.
+        // Infinity stages always draw items from the infinity table. Other stages take theirs
+        // from MapInfo.
         if(Scene.m_StageType != eStageType.Infinity_Stage){
             m_ItemRandType = MapInfo.RandType();
         }else{
-            m_ItemRandType = 10;
+            m_ItemRandType = (int)eRandType.Infinity_Item;
         }
         Util.Log("item rand type {0}",m_ItemRandType);
     }
@@ -147,7 +147,7 @@ public class PlayGame : MonoBehaviour
                             m_Stage.Remove(kvp.Key);
 
                             // update socre
-                            int iCombos = OnUpdateScore(2,iBlockType);
+                            int iCombos = OnUpdateScore((int)eScoreType.Bomb,iBlockType);
                         
                             // action
                             BlockAni AniObj1 = m_objSelect1.GetComponent<BlockAni>();
@@ -218,7 +218,7 @@ public class PlayGame : MonoBehaviour
 
                 // update socre
                 if(iCount % 2 == 0){
-                    OnUpdateScore(1,iBlockType);
+                    OnUpdateScore((int)eScoreType.ClearStage,iBlockType);
                 }
                 
                 // action
@@ -305,7 +305,7 @@ public class PlayGame : MonoBehaviour
             m_Stage.Remove(m_objSelect2.transform.parent.name);
 
             // update socre
-            int iCombos = OnUpdateScore(0,iBlockType);
+            int iCombos = OnUpdateScore((int)eScoreType.Normal,iBlockType);
             
             // action
             BlockAni AniObj1 = m_objSelect1.GetComponent<BlockAni>();
@@ -389,30 +389,30 @@ public class PlayGame : MonoBehaviour
     }
 
     /// <summary>
-    /// iType tells the play window which clear caused the score: 0 is a manual pair, 1 is a
-    /// clear-all step, 2 is a random clear. Example: with 4 combos, the score rises by 5 + 5*4 = 25
-    /// and gold by 1, plus a bonus for block types 37–39.
+    /// iType (eScoreType) tells the play window which clear caused the score: Normal is a manual
+    /// pair, ClearStage a clear-all step, Bomb a random clear. Example: with 4 combos, the score
+    /// rises by 5 + 5*4 = 25 and gold by 1, plus a bonus for the gold blocks of eBonusBlockID.
     /// </summary>
     private int OnUpdateScore( int iType, int iBlockType)
     {
         // Score System
-        PlayerInfo.m_Score += 5;
-		PlayerInfo.m_GainGolds += 1;
+        PlayerInfo.m_Score += (int)eGoods.BlockClearPoint;
+		PlayerInfo.m_GainGolds += (int)eGoods.BlockClearGold;
         int iCombos = m_PlayWnd.GetCombos();
         if(PlayerInfo.m_Combos < iCombos){
             PlayerInfo.m_Combos = iCombos;
         }
-        PlayerInfo.m_Score += 5 * iCombos;
+        PlayerInfo.m_Score += (int)eGoods.BlockClearPoint * iCombos;
 
         switch(iBlockType){
-        case 37:
-            PlayerInfo.m_GainGolds += 2;
+        case (int)eBonusBlockID.Gold2:
+            PlayerInfo.m_GainGolds += (int)eGoods.Gold2;
             break;
-        case 38:
-            PlayerInfo.m_GainGolds += 5;
+        case (int)eBonusBlockID.Gold5:
+            PlayerInfo.m_GainGolds += (int)eGoods.Gold5;
             break;
-        case 39:
-            PlayerInfo.m_GainGolds += 10;
+        case (int)eBonusBlockID.Gold10:
+            PlayerInfo.m_GainGolds += (int)eGoods.Gold10;
             break;
         }
 
@@ -550,7 +550,7 @@ public class PlayGame : MonoBehaviour
 
         NPanel BombIcon = (NPanel) NTool.GetChildComponent(AttackObj, "Bomb");
         BombIcon.show = false;
-        if(iType == 2){
+        if(iType == (int)eScoreType.Bomb){
             BombIcon.show = true;
         }
 

@@ -72,10 +72,10 @@ public static class StageMath
     public static GameObject CreateItemObj(ref int iBlockID, ref int iPair) {
         if (iPair == 0) {
             iPair = 1;
-            iBlockID = RandomInfo.Rand(1);
+            iBlockID = RandomInfo.Rand((int)eRandType.Bonus);
             if (iBlockID <= 0) {
                 Util.Log("error> block id = {0}", iBlockID);
-                iBlockID = 37;
+                iBlockID = (int)eBonusBlockID.Gold2;
             }
         } else {
             iPair = 0;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Play screen for boss stages. It tracks boss HP, the auto-refresh item count (item id 10) and
+/// Play screen for story stages. It tracks the monster's HP, the auto-refresh item count and
 /// bonus mode on top of the shared timer and combo logic.
 /// </summary>
 public class UIPlay : UIPlayBase {
@@ -34,7 +34,7 @@ public class UIPlay : UIPlayBase {
         // character exists.
         m_HpBarObj = (NProgressBar)NTool.GetChildComponent(m_CharObj, "HpGauge");
         m_AutoRefreshObj = (NLabel)NTool.GetChildComponent(gameObject, "AutoRefresh/Val");
-        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount(10));
+        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
         base.InitData();
     }
 
@@ -120,10 +120,10 @@ public class UIPlay : UIPlayBase {
             case eWeaponCondition.Refresh:
                 if (!m_isPause) {
                     m_Game.SetPause(true);
-                    if (PlayerInfo.GetItemCount(10) > 0) {
+                    if (PlayerInfo.GetItemCount((int)eItemBlock.Refresh) > 0) {
                         ShowRefreshLabel(true);
-                        PlayerInfo.UseItem(10);
-                        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount(10));
+                        PlayerInfo.UseItem((int)eItemBlock.Refresh);
+                        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
                         PauseTimer();
                         PauseCombo();
                         Scene.OnRefreshGame();
@@ -225,7 +225,7 @@ public class UIPlay : UIPlayBase {
         m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount((int)e));
     }
     public override void OnUpdateRefreshItem() {
-        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount(10));
+        m_AutoRefreshObj.text = string.Format("{0}", PlayerInfo.GetItemCount((int)eItemBlock.Refresh));
     }
     /// <summary>
     /// Each score adds 0.5 s, capped so that the remaining time never exceeds the map's play time.
@@ -243,7 +243,7 @@ public class UIPlay : UIPlayBase {
             return;
         }
         m_Game.InstantiateWeapon(iType, iCombos);
-        int status = RandomInfo.Rand(2);
+        int status = RandomInfo.Rand((int)eRandType.Key);
         if (status != -1) {
             m_Game.InstantiateItem(status);
         }
@@ -253,16 +253,16 @@ public class UIPlay : UIPlayBase {
                 return;
             }
             if (GetHp() <= 0 || m_Game.m_Stage.Count() <= 0 || m_Game.m_Stage.isRefresh()) {
-                item_type = Random.Range(15, 18);
+                item_type = Random.Range((int)eItemBlock.Gold2, (int)eItemBlock.Gold10 + 1);
             }
-            else if (iType != 0) {
-                if (item_type == 11 || item_type == 12) {
-                    item_type = Random.Range(15, 18);
+            else if (iType != (int)eScoreType.Normal) {
+                if (item_type == (int)eItemBlock.SmallBomb || item_type == (int)eItemBlock.BigBomb) {
+                    item_type = Random.Range((int)eItemBlock.Gold2, (int)eItemBlock.Gold10 + 1);
                 }
             }
-            // Types 1..9 are never spawned while in bonus mode.
-            if (m_BonusObj.isBonus() && (1 <= item_type && item_type < 10)) {
-                item_type = Random.Range(15, 18);
+            // Letters are never spawned while in bonus mode.
+            if (m_BonusObj.isBonus() && ((int)eItemBlock.B <= item_type && item_type < (int)eItemBlock.BonusMax)) {
+                item_type = Random.Range((int)eItemBlock.Gold2, (int)eItemBlock.Gold10 + 1);
             }
             m_Game.InstantiateItem(item_type);
         }

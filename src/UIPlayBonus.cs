@@ -54,9 +54,9 @@ public class UIPlayBonus : UIPlayBase {
         if (GetRemainTime() <= 0) {
             return;
         }
-        // Every third combo spawns item type 21.
+        // Every third combo spawns a key.
         if ((iCombos != 0) && (iCombos % 3 == 0)) {
-            m_Game.InstantiateItem(21);
+            m_Game.InstantiateItem((int)eItemBlock.Key);
         }
     }
     public override void OnSavePlayingData(bool bClearStage) {
