@@ -82,17 +82,17 @@ public class ItemEffectAni : MonoBehaviour
     public void Pattern1()
     {
         // Half the screen width; the pickup heads for the half opposite where it starts.
-        int resolution                      = (int)m_Self.m_Resolution.m_Width / 2;
+        int halfWidth                       = (int)m_Self.m_Resolution.m_Width / 2;
         
-        if(m_Self.position.x > resolution)
+        if(m_Self.position.x > halfWidth)
         {
             m_From.x                        = m_Self.position.x;
             m_From.y                        = m_Self.position.y;
 
-            m_Middle.x                      = Random.Range(-150,resolution);
+            m_Middle.x                      = Random.Range(-150,halfWidth);
             m_Middle.y                      = m_Self.m_Resolution.m_Height/5 * 2;
 
-            m_To.x                          = Random.Range(-150, resolution);
+            m_To.x                          = Random.Range(-150, halfWidth);
             m_To.y                          = m_Self.m_Resolution.m_Height;
         }
         else
@@ -100,19 +100,19 @@ public class ItemEffectAni : MonoBehaviour
             m_From.x                        = m_Self.position.x;
             m_From.y                        = m_Self.position.y;
 
-            m_Middle.x                      = Random.Range(resolution, m_Self.m_Resolution.m_Width);
+            m_Middle.x                      = Random.Range(halfWidth, m_Self.m_Resolution.m_Width);
             m_Middle.y                      = m_Self.m_Resolution.m_Height/5 * 2;
 
-            m_To.x                          = Random.Range(resolution, m_Self.m_Resolution.m_Width);
+            m_To.x                          = Random.Range(halfWidth, m_Self.m_Resolution.m_Width);
             m_To.y                          = m_Self.m_Resolution.m_Height;
         }
     }
 
     public void Pattern2()
     {
-        int resolution                      = (int)m_Self.m_Resolution.m_Width / 2;
+        int halfWidth                       = (int)m_Self.m_Resolution.m_Width / 2;
         
-        if(m_Self.position.x > resolution)
+        if(m_Self.position.x > halfWidth)
         {
             m_From.x                        = m_Self.position.x;
             m_From.y                        = m_Self.position.y;
@@ -124,7 +124,7 @@ public class ItemEffectAni : MonoBehaviour
 
             // The end x may reach 150 units past the left edge so the pickup can leave the screen
             // sideways.
-            m_To.x                          = Random.Range(-150, resolution);
+            m_To.x                          = Random.Range(-150, halfWidth);
             m_To.y                          = m_Self.m_Resolution.m_Height;
         }
         else
@@ -135,7 +135,7 @@ public class ItemEffectAni : MonoBehaviour
             m_Middle.x                      = m_Self.position.x;
             m_Middle.y                      = -350;
 
-            m_To.x                          = Random.Range(resolution, m_Self.m_Resolution.m_Width);
+            m_To.x                          = Random.Range(halfWidth, m_Self.m_Resolution.m_Width);
             m_To.y                          = m_Self.m_Resolution.m_Height;
         }
     }

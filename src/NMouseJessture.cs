@@ -14,8 +14,8 @@ public class NMouseJessture : MonoBehaviour
 	public Camera		m_Camera;
 	public Transform	m_Target;
 	
-	private bool	m_bRightMouseClick		= false;
 	private bool	m_bLeftMouseClick		= false;
+	private bool	m_bRightMouseClick		= false;
 	private float	m_MoveY					= 0;
 	private float	m_MoveX					= 0;
 	private float	m_RotX					= 0;
@@ -48,19 +48,18 @@ public class NMouseJessture : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 		{
-		// Button 0 sets the flag named right and button 1 sets the flag named left. Button 0 moves
-		// the target and button 1 rotates it.
+		// The left button (0) moves the target and the right button (1) rotates it.
 		if (Input.GetMouseButtonDown(0))
-			m_bRightMouseClick = true;
-
-		if (Input.GetMouseButtonDown(1))
 			m_bLeftMouseClick = true;
 
-		if (m_bRightMouseClick && Input.GetMouseButtonUp(0))
-			m_bRightMouseClick = false;
+		if (Input.GetMouseButtonDown(1))
+			m_bRightMouseClick = true;
 
-		if (m_bLeftMouseClick && Input.GetMouseButtonUp(1))
+		if (m_bLeftMouseClick && Input.GetMouseButtonUp(0))
 			m_bLeftMouseClick = false;
+
+		if (m_bRightMouseClick && Input.GetMouseButtonUp(1))
+			m_bRightMouseClick = false;
 
 		// 모달윈도우 출력 시 입력제한
 		if (m_WindowMgr.hasModalWindow() == true)
@@ -69,7 +68,7 @@ public class NMouseJessture : MonoBehaviour
 		if (m_Target == null)
 			return;
 
-		if (m_bRightMouseClick && m_Target != null)
+		if (m_bLeftMouseClick && m_Target != null)
 			{
 			m_MoveY			+= Input.GetAxis("Mouse Y") * m_Move.m_Speed;
 			m_MoveX			+= Input.GetAxis("Mouse X") * m_Move.m_Speed;
@@ -81,7 +80,7 @@ public class NMouseJessture : MonoBehaviour
 			m_Target.position = m_OriginMov+ m_Camera.transform.TransformDirection(m_MoveX, m_MoveY, 0.0f);
 			}
 
-		if (m_bLeftMouseClick && m_Target != null)
+		if (m_bRightMouseClick && m_Target != null)
 			{
 			m_RotY			+= Input.GetAxis("Mouse Y") * m_Rotation.m_Speed;
 			m_RotX			+= Input.GetAxis("Mouse X") * m_Rotation.m_Speed;
@@ -95,9 +94,9 @@ public class NMouseJessture : MonoBehaviour
 			}
 		}
 
-	public Vector3 ScreenTo3D(Camera camera, float x2, float y2, float z)
+	public Vector3 ScreenTo3D(Camera camera, float x, float y, float z)
 		{
-		return camera.ScreenToWorldPoint(new Vector3(x2, y2, z));
+		return camera.ScreenToWorldPoint(new Vector3(x, y, z));
 		}
 		
 	/// <summary>

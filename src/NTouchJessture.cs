@@ -111,10 +111,10 @@ public class NTouchJessture : MonoBehaviour
 						m_StartMovTime = Time.time;
 						return;
 					}
-					Vector2 touchDelta = touch.position;
-					float tmpX = ((touchDelta.x - m_PrevMove.x)) * m_Move.m_Speed;
-					float tmpY = ((touchDelta.y - m_PrevMove.y)) * m_Move.m_Speed;
-					m_PrevMove = touchDelta;
+					Vector2 touchPos = touch.position;
+					float tmpX = ((touchPos.x - m_PrevMove.x)) * m_Move.m_Speed;
+					float tmpY = ((touchPos.y - m_PrevMove.y)) * m_Move.m_Speed;
+					m_PrevMove = touchPos;
 					
 					// During the first m_DelayTime seconds of a gesture, motion is tracked but not
 					// applied, e.g. 0.5 s.
@@ -161,10 +161,10 @@ public class NTouchJessture : MonoBehaviour
 						return;
 					}
 					
-					Vector2 touchDelta = touch_0.position;
-					float tmpX = ((touchDelta.x - m_PrevRot.x)) * m_Rotation.m_Speed;
-					float tmpY = ((touchDelta.y - m_PrevRot.y)) * m_Rotation.m_Speed;
-					m_PrevRot = touchDelta;
+					Vector2 touchPos = touch_0.position;
+					float tmpX = ((touchPos.x - m_PrevRot.x)) * m_Rotation.m_Speed;
+					float tmpY = ((touchPos.y - m_PrevRot.y)) * m_Rotation.m_Speed;
+					m_PrevRot = touchPos;
 					
 					if(m_StartRotTime + m_DelayTime < Time.time)
 					{

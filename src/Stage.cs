@@ -51,11 +51,11 @@ public class Stage : StageAnalyze
         Scene.m_StageLoading = true;
         yield return new WaitForSeconds(1.0f);
         int iRemainCount = 0;
-        List<string> Surffle = new List<string>();
+        List<string> Positions = new List<string>();
         // 남은 블럭 수집하기
         m_RemainBlocks = new Dictionary<int, int>();
         foreach (Transform stage in m_StageTransformObj) {
-            Surffle.Add(stage.name);
+            Positions.Add(stage.name);
             for (int i = 0; i < stage.childCount; ++i) {
                 Transform block = stage.GetChild(i);
                 if(block != null && NTool.IsNumeric(block.name)) {
@@ -82,10 +82,10 @@ public class Stage : StageAnalyze
         // list. The lower range ends before Count/2, and the upper one starts at Count/2+1, so
         // with 10 positions the indices are 0..4 and 6..9.
         if( iRemainCount <= 2) {
-            int idx = Random.Range(0, Surffle.Count/2);
-            SetStageData(Surffle[idx]);
-            idx = Random.Range(Surffle.Count/2+1, Surffle.Count);
-            SetStageData(Surffle[idx]);
+            int idx = Random.Range(0, Positions.Count/2);
+            SetStageData(Positions[idx]);
+            idx = Random.Range(Positions.Count/2+1, Positions.Count);
+            SetStageData(Positions[idx]);
             iRemainCount = 0;
         }
         else {
@@ -93,9 +93,9 @@ public class Stage : StageAnalyze
             while (iRemainCount > 0) {
                 // Registers iRemainCount distinct positions at random. Each is taken out of the
                 // list so it cannot be picked twice.
-                int idx = Random.Range(0, Surffle.Count);
-                SetStageData(Surffle[idx]);
-                Surffle.RemoveAt(idx);
+                int idx = Random.Range(0, Positions.Count);
+                SetStageData(Positions[idx]);
+                Positions.RemoveAt(idx);
                 iRemainCount--;
                 yield return new WaitForEndOfFrame();
             }
@@ -317,14 +317,14 @@ public class Stage : StageAnalyze
     /// Returns a shallow copy, or null when the layout is empty.
     /// </summary>
     public Dictionary<string, BlockData> GetBlocksOfStage() {
-        Dictionary<string, BlockData> List = null;
+        Dictionary<string, BlockData> StageBlocks = null;
         if (m_StageLayout.Count > 0) {
-            List = new Dictionary<string, BlockData>();
+            StageBlocks = new Dictionary<string, BlockData>();
         }
         foreach (KeyValuePair<string, BlockData> oKeyValue in m_StageLayout) {
-            List.Add(oKeyValue.Key, oKeyValue.Value);
+            StageBlocks.Add(oKeyValue.Key, oKeyValue.Value);
         }
-        return List;
+        return StageBlocks;
     }
 }
 

@@ -68,8 +68,8 @@ public class UIGameOver : MonoBehaviour
         }
         else
         {
-           WeaponData NextWeaponData = WeaponInfo.GetWeaponData(PlayerInfo.m_AttackPoint);
-           if (NextWeaponData.iUpgradeNeedGold<=PlayerInfo.m_Golds) 
+           WeaponData WData = WeaponInfo.GetWeaponData(PlayerInfo.m_AttackPoint);
+           if (WData.iUpgradeNeedGold<=PlayerInfo.m_Golds) 
            {
               // Starts blinking at once and swaps every 0.5 s while the player can afford the
               // upgrade.
@@ -185,10 +185,10 @@ public class UIGameOver : MonoBehaviour
 
     public void DoWeaponUpgradeProgressBar()
     {
-        NProgressBar upgradeBtn = (NProgressBar)NTool.GetChildComponent(gameObject, "Bg/Weapon/UpgradeBtn/Bar");
-        float curPoint = upgradeBtn.fillRate;
+        NProgressBar upgradeBar = (NProgressBar)NTool.GetChildComponent(gameObject, "Bg/Weapon/UpgradeBtn/Bar");
+        float curPoint = upgradeBar.fillRate;
         
-        if(curPoint >= upgradeBtn.max)
+        if(curPoint >= upgradeBar.max)
         {
            CancelInvoke("DoWeaponUpgradeProgressBar");
            WeaponData NextWeaponData = WeaponInfo.GetWeaponData(PlayerInfo.m_AttackPoint+1);
@@ -223,12 +223,12 @@ public class UIGameOver : MonoBehaviour
            effect.drawIndex = 0;
            effect.Play();           
            // The bar is emptied and the lock released so another upgrade can start.
-           upgradeBtn.fillRate   = 0.0f;
+           upgradeBar.fillRate   = 0.0f;
            m_isPause = false;
         }
         else
         {
-            upgradeBtn.fillRate = curPoint + 1;
+            upgradeBar.fillRate = curPoint + 1;
         }
     }
     

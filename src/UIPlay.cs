@@ -40,8 +40,8 @@ public class UIPlay : UIPlayBase {
 
     // The character prefab of the stage; a boss stage names its boss instead.
     protected virtual string CharResName() {
-        int boss_ind = Util.ComputeStageIndex(PlayerInfo.m_StageNo);
-        return string.Format("Prefab/Char/Char{0:D2}", boss_ind);
+        int char_ind = Util.ComputeStageIndex(PlayerInfo.m_StageNo);
+        return string.Format("Prefab/Char/Char{0:D2}", char_ind);
     }
 
     /// <summary>

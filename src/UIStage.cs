@@ -339,7 +339,7 @@ public class UIStage : MonoBehaviour {
 	private void DrawBoss()
 	{
 		GameObject LockOrClearObj  = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear");
-		GameObject SparoClear      = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear/RetryBtn");
+		GameObject RetryBtn      = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear/RetryBtn");
 		GameObject BossNo          = NTool.GetChildGameObject(gameObject, "Stage/BossNo");
 		NPanel MissionObj = (NPanel)NTool.GetChildComponent(gameObject, "Stage/Mission");
 		Number NoTheme = (Number)NTool.GetChildComponent(BossNo, "D1");
@@ -380,8 +380,8 @@ public class UIStage : MonoBehaviour {
 			LockOrClearObj.GetComponent<NPanel>().normalBackground = NTool.LoadTexture2D("Img/Theme_Door_Clear");			
 			LockOrClearObj.GetComponent<NPanel>().show = true;
 			
-			SparoClear.GetComponent<NButton>().normalBackground = NTool.LoadTexture2D(string.Format("Img/Btn_{0:D2}Boss_Retry", m_ThemeNo));			
-			SparoClear.GetComponent<NButton>().show 			= true;
+			RetryBtn.GetComponent<NButton>().normalBackground = NTool.LoadTexture2D(string.Format("Img/Btn_{0:D2}Boss_Retry", m_ThemeNo));			
+			RetryBtn.GetComponent<NButton>().show 			= true;
 		}
 		else
 		{		
@@ -392,7 +392,7 @@ public class UIStage : MonoBehaviour {
 			}
 			
 			LockOrClearObj.GetComponent<NPanel>().normalBackground = NTool.LoadTexture2D("Img/Theme_Door_Lock");
-			SparoClear.GetComponent<NButton>().show = false;
+			RetryBtn.GetComponent<NButton>().show = false;
 			
 			bool bPopup = false;
 			int iMissionClear = 0;
@@ -885,9 +885,9 @@ public class UIStage : MonoBehaviour {
 	public void DoWeaponUpgradeProgressBar()
 	{
 		NProgressBar ProgressBarObj = (NProgressBar)NTool.GetChildComponent(gameObject, "Weapon/UpgradeBtn/Bar");
-		float iValue = ProgressBarObj.fillRate;
+		float fValue = ProgressBarObj.fillRate;
 		
-		if(iValue >= ProgressBarObj.max)
+		if(fValue >= ProgressBarObj.max)
 		{
 			CancelInvoke("DoWeaponUpgradeProgressBar");
 			
@@ -930,7 +930,7 @@ public class UIStage : MonoBehaviour {
 		}
 		else
 		{
-			ProgressBarObj.fillRate = iValue + 1.0f;
+			ProgressBarObj.fillRate = fValue + 1.0f;
 		}
 	}
 	

@@ -124,12 +124,12 @@ public class UIZoom : MonoBehaviour {
         // Only touch input is read here; the mouse handlers are not called.
         InputTouchPosition();
                 
-        // A local, not a field despite the prefix; its sign sets the direction.
-        float m_Distance = 0.0f;
+        // Its sign sets the direction.
+        float distance = 0.0f;
         
         if(m_ClickZoomIn)
         { 
-            m_Distance = 1.0f * m_Zoom.m_Speed;
+            distance = 1.0f * m_Zoom.m_Speed;
                                
             Vector3 current_pos = m_Camera.transform.position;
 
@@ -138,19 +138,19 @@ public class UIZoom : MonoBehaviour {
             // Zoom in stops within 13.9 of the Map object, and does nothing if Map is missing.
             if(map_obj != null && Vector3.Distance(current_pos, map_obj.transform.position) > 13.9f) 
             {
-                m_Camera.transform.Translate(Vector3.forward * m_Distance);        
+                m_Camera.transform.Translate(Vector3.forward * distance);        
             }     
         }
         else if(m_ClickZoomOut)
         {           
-            m_Distance = -1.0f * m_Zoom.m_Speed;
+            distance = -1.0f * m_Zoom.m_Speed;
             
             Vector3 current_pos = m_Camera.transform.position;
 
             // Zoom out is measured from the world origin, not from Map, and stops at 26.44.
             if(Vector3.Distance(current_pos, Vector3.zero) < 26.44f) 
             {
-                m_Camera.transform.Translate(Vector3.forward * m_Distance);        
+                m_Camera.transform.Translate(Vector3.forward * distance);        
             }
         }
     }
