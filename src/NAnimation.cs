@@ -121,7 +121,7 @@ public class NAnimation : MonoBehaviour
 	/// </summary>
 	public bool isPlaying()
 	{
-		return (m_State == eAnimationState.Update) ? true : false;
+		return m_State == eAnimationState.Update;
 	}
 
 	/// <summary>

@@ -225,10 +225,10 @@ public class NBaseGUI : MonoBehaviour
             if(clipview)
             {
                 // ClipView Rect 적용
-                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-                Graphics.DrawTexture(new Rect(tRect.x , tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.y, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);        
+                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+                Graphics.DrawTexture(new Rect(tRect.x , tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.y, size, size), NTool.m_BoundFill, 5, 5, 5, 6);        
             }
             else
 			{
@@ -236,19 +236,19 @@ public class NBaseGUI : MonoBehaviour
 				// edge.
 				if(m_guiParent != null)
 				{
-	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y+tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.x + tRect.width - size, tRect.y+tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.x + tRect.width - size, tRect.y, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y+tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x + tRect.width - size, tRect.y+tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x + tRect.width - size, tRect.y, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
 				}
 				else
 				{
 	                // Self Screen 적용
         		    tRect = m_Property.m_ClipView;
-	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.x , tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.height - size, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
-	                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.y, (float)size, (float)size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x , tRect.y , size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.x , tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.height - size, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
+	                Graphics.DrawTexture(new Rect(tRect.width - size, tRect.y, size, size), NTool.m_BoundFill, 5, 5, 5, 6);
 	        	}
 			}
         }

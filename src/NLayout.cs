@@ -28,7 +28,7 @@ public class NLayout
 		{
 		set
 			{
-			m_Resolution = value; ;
+			m_Resolution = value;
 			}
 		get
 			{

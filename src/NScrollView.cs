@@ -115,15 +115,15 @@ public class NScrollView : NComponent
 		switch(m_ScrollViewProperty.m_ScrollDirection)
 		{
 		case eScrollDirection.Horizontal:
-			pages = (int)m_Cols;
+			pages = m_Cols;
 			break;
 			
 		case eScrollDirection.Vertical:
-			pages = (int)m_Rows;
+			pages = m_Rows;
 			break;
 			
 		case eScrollDirection.Both:
-			pages = (int)(m_Cols*m_Rows);
+			pages = m_Cols*m_Rows;
 			break;
 		}
 		
@@ -150,7 +150,7 @@ public class NScrollView : NComponent
 		switch(m_ScrollViewProperty.m_ScrollDirection)
 		{
 		case eScrollDirection.Horizontal:
-			if((iPageNo-1)%(int)m_Cols==0 )
+			if((iPageNo-1)%m_Cols==0 )
 			{
 				m_ScrollViewProperty.m_ScrollPosition.x = 0;
 			}
@@ -161,7 +161,7 @@ public class NScrollView : NComponent
 			break;
 			
 		case eScrollDirection.Vertical:
-			if((iPageNo-1)%(int)m_Rows==0 )
+			if((iPageNo-1)%m_Rows==0 )
 			{
 				m_ScrollViewProperty.m_ScrollPosition.y = 0;
 			}
@@ -171,7 +171,7 @@ public class NScrollView : NComponent
 			}
 			break;
 		case eScrollDirection.Both:
-			int x = (iPageNo-1)%(int)m_Cols;
+			int x = (iPageNo-1)%m_Cols;
 			if(x == 0 )
 			{
 				m_ScrollViewProperty.m_ScrollPosition.x = 0;

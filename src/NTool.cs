@@ -109,9 +109,7 @@ public static class NTool
 	/// </summary>
 	public static Texture2D CreateTextureBox(Rect tRect, Color color)
 	{
-		Color tmpcolor;
-		tmpcolor = new Color();
-		tmpcolor = Color.white;
+		Color tmpcolor = Color.white;
 		tmpcolor.a = 0.0f;
 
 		Texture2D tmptex = new Texture2D((int)tRect.width, (int)tRect.height);
@@ -429,8 +427,7 @@ public static class NTool
 		string[] tmpStr = t.Split('\n');
 		foreach(string str in tmpStr)
 		{
-			string tmp = str;
-			SplitStr.Add(tmp);
+			SplitStr.Add(str);
 		}
 		return SplitStr;
 	}

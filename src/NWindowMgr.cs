@@ -64,7 +64,7 @@ public class NWindowMgr : MonoBehaviour
 	public bool hasModalWindow()
 	{
 		// True while a dialog is shown or waiting, which also blocks NTouchJessture input.
-		return ((m_ArrayModal.Count > 0 || m_ModalWindowID != -1) ? true : false);
+		return m_ArrayModal.Count > 0 || m_ModalWindowID != -1;
 	}
 	public void RegistModalWindow(int WndID, bool bShadow)
 	{
@@ -129,6 +129,6 @@ public class NWindowMgr : MonoBehaviour
 	}
 	public bool isPopupPossible(int WndID)
 	{
-		return ((m_ModalWindowID == WndID) ? true : false) ;
+		return m_ModalWindowID == WndID;
 	}
 }

@@ -462,8 +462,7 @@ public class PlayGame : MonoBehaviour
     /// </summary>
     public void InstantiateItem(int ItemID)
     {
-        GameObject ItemObj = null;
-        ItemObj = Scene.m_ObjectManager.GetItemObj();
+        GameObject ItemObj = Scene.m_ObjectManager.GetItemObj();
         ItemObj.name = m_ItemName[ItemID - 1];
 
         ItemEffectAni ItemAniObj = ItemObj.GetComponent<ItemEffectAni>();

@@ -422,7 +422,7 @@ public class Scene : MonoBehaviour {
     }
     
     public static void InitializeIAB() {
-        m_Scene.GetComponent<Scene>().EnableBillingEvent();
+        m_Scene.EnableBillingEvent();
         
         // in-app billing Product SKU registry
         OnePF.OpenIAB.mapSku(SKU.ChargeFullTime, OnePF.OpenIAB_Android.STORE_GOOGLE, "charge_full_time");
@@ -1139,7 +1139,7 @@ public class Scene : MonoBehaviour {
         // BGM 숨기기 
         m_BGMObj.MuteBGM(true);
     
-        UITimeCharge chargeTimeWnd = NTool.CreateUIWindow<UITimeCharge>("Prefab/GUI/UITimeCharge");
+        NTool.CreateUIWindow<UITimeCharge>("Prefab/GUI/UITimeCharge");
     
         // 알림 메시지를 감춘다.        
         NTool.GetScript<UIAlarm>("UIAlarm").ToggleOff();

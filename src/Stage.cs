@@ -260,7 +260,7 @@ public class Stage : StageAnalyze
             if (Random.Range(0, 6) == 1) Effect = true;
         }
         if (Effect) {
-            GameObject dust = Scene.m_ObjectManager.GetDustParticleObj() as GameObject;
+            GameObject dust = Scene.m_ObjectManager.GetDustParticleObj();
             dust.transform.parent = parent;
             dust.transform.localPosition = Vector3.zero;
             dust.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);

@@ -47,8 +47,7 @@ public static class StageLoader
         Scene.m_PlayWnd.m_Game = Game;
         Transform StageTransformObj = map.transform;
         StageAni aniObj = map.AddComponent<StageAni>();
-        Stage Stage;
-        Stage = Scene.m_SceneObj.GetComponent<Stage>();
+        Stage Stage = Scene.m_SceneObj.GetComponent<Stage>();
         if (Stage != null) Object.Destroy(Stage);
         Game.m_Stage = Scene.m_SceneObj.AddComponent<Stage>();
         Game.m_Stage.GenerateStage(StageTransformObj, aniObj, iNormalBlockCount);
@@ -79,8 +78,7 @@ public static class StageLoader
         Scene.m_PlayWnd.m_Game = Game;
         Transform StageTransformObj = map.transform;
         StageAni aniObj = map.AddComponent<StageAni>();
-        Stage Stage;
-        Stage = Scene.m_SceneObj.GetComponent<Stage>();
+        Stage Stage = Scene.m_SceneObj.GetComponent<Stage>();
         if (Stage != null) Object.Destroy(Stage);
         Game.m_Stage = Scene.m_SceneObj.AddComponent<Stage>();
         Game.m_Stage.GenerateBonus(StageTransformObj, aniObj);

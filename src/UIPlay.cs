@@ -137,7 +137,7 @@ public class UIPlay : UIPlayBase {
 
     }
     public override bool isDead() {
-        return m_Hp <= 0 ? true : false;
+        return m_Hp <= 0;
     }
     /// <summary>
     /// If blocks remain, they are cleared first and the stage-clear screen follows in
@@ -233,8 +233,7 @@ public class UIPlay : UIPlayBase {
     /// nothing is spawned.
     /// </summary>
     public override void OnUpdateScore(int iType, int iCombos) {
-        float remainTime = 0f;
-        remainTime = 0.5f;
+        float remainTime = 0.5f;
         if (remainTime + GetRemainTime() > m_MapDataObj.m_PlayTime) {
             remainTime = m_MapDataObj.m_PlayTime - GetRemainTime();
         }

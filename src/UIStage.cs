@@ -718,7 +718,7 @@ public class UIStage : MonoBehaviour {
 		StaminaObj.transform.parent = ParentObj.transform;
 		
 		NLabel LabelObj = (NLabel)NTool.GetChildComponent(StaminaObj, "Val");
-		LabelObj.GetComponent<NLabel>().text = string.Format("-{0}", iPlayStamina);
+		LabelObj.text = string.Format("-{0}", iPlayStamina);
 		
 		NPanel PanelObj = StaminaObj.GetComponent<NPanel>();
 		Rect tPos = PanelObj.position;
@@ -750,7 +750,7 @@ public class UIStage : MonoBehaviour {
 		Obj.transform.parent = ParentObj.transform;
 		
 		NLabel LabelObj = (NLabel)NTool.GetChildComponent(Obj, "Val");
-		LabelObj.GetComponent<NLabel>().text = string.Format("-{0}", iPlayKey);
+		LabelObj.text = string.Format("-{0}", iPlayKey);
 		
 		NPanel PanelObj = Obj.GetComponent<NPanel>();
 		Rect tPos = PanelObj.position;
@@ -762,7 +762,7 @@ public class UIStage : MonoBehaviour {
 		Obj2.transform.parent = ParentObj.transform;
 		
 		LabelObj = (NLabel)NTool.GetChildComponent(Obj2, "Val");
-		LabelObj.GetComponent<NLabel>().text = string.Format("-{0}", iPlayStamina);
+		LabelObj.text = string.Format("-{0}", iPlayStamina);
 		
 		NPanel PanelObj2 = Obj2.GetComponent<NPanel>();
 		Rect tPos2 = PanelObj2.position;

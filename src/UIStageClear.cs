@@ -39,7 +39,7 @@ public class UIStageClear : MonoBehaviour {
         }
         else
         {
-            PlayerInfo.m_RemainTime = (int) Scene.m_PlayWnd.GetRemainTime();
+            PlayerInfo.m_RemainTime = Scene.m_PlayWnd.GetRemainTime();
             
             // Time gold is only shown here; it is added to the real gold total later, in
             // OnAnimateShowGainKeyEnd.

@@ -31,7 +31,7 @@ public class UITutorial : MonoBehaviour {
     private void ShowPage(int iPage)
     {
         // The background image depends on the page, e.g. page 2 loads Img/Tutorial_BG2.
-        NWindow window = base.GetComponentInChildren<NWindow>();
+        NWindow window = GetComponentInChildren<NWindow>();
         window.normalBackground = NTool.LoadTexture2D(string.Format("Img/Tutorial_BG{0}", iPage));
         
         // Every page loops so that exactly one button is On and one panel is shown.

@@ -61,7 +61,7 @@ public static class Util
     public static int ComputeRemainTimeToGold(int iRemainTime)
     {
         // Two golds per second left, e.g. 30 seconds gives 60.
-        return (int)((iRemainTime * 1.0f) * 2.0f);
+        return iRemainTime * 2;
     }
     
     /// <summary>
