@@ -86,11 +86,11 @@ public class MapTool : MonoBehaviour
         // same name.
         string filename = string.Format("stage_{0:D3}", m_StageIndex);
 
-        GameObject script = GameObject.Find(filename);
-        if(script != null)
+        GameObject stageObj = GameObject.Find(filename);
+        if(stageObj != null)
         {
             // Remove an earlier generated object so only one object with this name exists.
-            DestroyImmediate(script);
+            DestroyImmediate(stageObj);
         }
 
         // Bounds start at zero, so the box always includes the origin.
@@ -127,9 +127,9 @@ public class MapTool : MonoBehaviour
         Vector3 center = (center_max + center_min) / 2;
 
         Debug.Log(string.Format("center = {0}", center));
-        script = new GameObject(filename);
-        script.transform.position = center;
-        script.transform.localScale = new Vector3(1f, 1f, 1f);
+        stageObj = new GameObject(filename);
+        stageObj.transform.position = center;
+        stageObj.transform.localScale = new Vector3(1f, 1f, 1f);
 
         foreach(Transform block in transform)
         {
@@ -138,7 +138,7 @@ public class MapTool : MonoBehaviour
                continue;
 
             GameObject obj = new GameObject(block.name);
-            obj.transform.parent = script.transform;
+            obj.transform.parent = stageObj.transform;
             obj.transform.position = block.position;
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -187,65 +187,63 @@ public class MapTool : MonoBehaviour
         int maxCol = -9999;
 
         string filename = string.Format("stage_{0:D3}", iStageIdx);
-        GameObject script = Instantiate(Resources.Load("Prefab/Map/" + filename)) as GameObject;
-        if(script == null)
+        GameObject stageObj = Instantiate(Resources.Load("Prefab/Map/" + filename)) as GameObject;
+        if(stageObj == null)
             return;
-        script.name = filename;
-        script.transform.position = Vector3.zero;
-        script.transform.localScale = new Vector3(1f, 1f, 1f);
+        stageObj.name = filename;
+        stageObj.transform.position = Vector3.zero;
+        stageObj.transform.localScale = new Vector3(1f, 1f, 1f);
 
-        foreach(Transform node in script.transform)
+        foreach(Transform node in stageObj.transform)
         {
-            // Node names read "a-b-c", for example "2-4-7". Names with fewer than three parts are
-            // skipped, and int.Parse throws on a part that is not numeric.
+            // Node names read "floor-row-col", for example "2-4-7". Names with fewer than three
+            // parts are skipped, and int.Parse throws on a part that is not numeric.
             string[] args = node.name.Split(new char[]{'-'});
             if(args.Length < 3)
                 continue;
 
             int iFlr = int.Parse(args[0]);
-            int iCol = int.Parse(args[1]);
-            int iRow = int.Parse(args[2]);
+            int iRow = int.Parse(args[1]);
+            int iCol = int.Parse(args[2]);
 
             if(minFloor > iFlr)
                 minFloor = iFlr;
-            // The second part is tracked in the Row bounds and the third part in the Col bounds.
-            if(minRow > iCol)
-                minRow = iCol;
-            if(minCol > iRow)
-                minCol = iRow;
+            if(minRow > iRow)
+                minRow = iRow;
+            if(minCol > iCol)
+                minCol = iCol;
 
             if(maxFloor < iFlr)
                 maxFloor = iFlr;
-            if(maxRow < iCol)
-                maxRow = iCol;
-            if(maxCol < iRow)
-                maxCol = iRow;
+            if(maxRow < iRow)
+                maxRow = iRow;
+            if(maxCol < iCol)
+                maxCol = iCol;
 
-            // The third part sets x, the second sets depth, and the floor goes down: floor 2 gives
+            // The column sets x, the row sets depth, and the floor goes down: floor 2 gives
             // -0.52 * 2 = -1.04.
-            float x = m_MapScale.m_X + MapArea.m_Unit.x * iRow;
-            float y = m_MapScale.m_Y - MapArea.m_Unit.z * iCol;
-            float z = -MapArea.m_Unit.y * iFlr;
+            float x = m_MapScale.m_X + MapArea.m_Unit.x * iCol;
+            float z = m_MapScale.m_Y - MapArea.m_Unit.z * iRow;
+            float y = -MapArea.m_Unit.y * iFlr;
 
             GameObject block = Instantiate(Resources.Load("Prefab/Block/C_block")) as GameObject;
             block.name = node.name;
 
 			BlockController bc = block.AddComponent<BlockController>();
 			bc.m_FloorIndex = iFlr;
-			bc.m_RowIndex = iCol;
-			bc.m_ColIndex = iRow;
+			bc.m_RowIndex = iRow;
+			bc.m_ColIndex = iCol;
 
-            // Arguments are ordered (x, z, y), so the floor sets world y and the second part sets
-            // world z.
-            block.transform.position = new Vector3(x, z, y);
+            // The floor sets world y and the row world z.
+            block.transform.position = new Vector3(x, y, z);
 
             block.transform.parent = transform;
         }
 
-        if(script != null)
+        if(stageObj != null)
         {
             // The loaded template is removed once its nodes have been copied.
-            DestroyImmediate(script);
+            DestroyImmediate(stageObj);
         }
 
         Debug.Log(string.Format("Floor({0},{1}) Row({2},{3}), Col({4},{5})", minFloor, maxFloor, minRow, maxRow, minCol, maxCol));
@@ -282,10 +280,10 @@ public class MapTool : MonoBehaviour
         }
 
         string filename = string.Format("stage_{0:D3}", iStage);
-        GameObject script = GameObject.Find(filename);
-        if(script != null)
+        GameObject stageObj = GameObject.Find(filename);
+        if(stageObj != null)
         {
-            DestroyImmediate(script);
+            DestroyImmediate(stageObj);
         }
 
     }
