@@ -339,7 +339,7 @@ public class UIStage : MonoBehaviour {
 	private void DrawBoss()
 	{
 		GameObject LockOrClearObj  = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear");
-		GameObject RetryBtn      = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear/RetryBtn");
+		GameObject RetryBtn        = NTool.GetChildGameObject(gameObject, "Stage/LockOrClear/RetryBtn");
 		GameObject BossNo          = NTool.GetChildGameObject(gameObject, "Stage/BossNo");
 		NPanel MissionObj = (NPanel)NTool.GetChildComponent(gameObject, "Stage/Mission");
 		Number NoTheme = (Number)NTool.GetChildComponent(BossNo, "D1");
